@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using UnityEngine.SocialPlatforms;
 using MyLibrary;
+using MyDataType = MyLibrary.MyDataType;
 using MyNgui;
 using MyLibrary_CSVLoad;
 
@@ -871,10 +872,15 @@ public	void	nextScene()
 				goTwitterBoostBtn.SetActive( false );
 
 				goNextRoomBtn.SetActive( false );
+				goOPEDBg	= MyMethod.setInstantiate(  strOpeningResPath + "OPEDBg" );
+				MyMethod.setParrent ( ref goOPEDBg, ref goPanel5, Vector3.one, Vector3.zero ,"Under" );
 				goOpening	= MyMethod.setInstantiate(  strOpeningResPath + "OPening" );
 				MyMethod.setParrent ( ref goOpening, ref goPanel5, Vector3.one, Vector3.zero ,"Under" );
-				
-				
+				// ページを跨いで残るタップボタン
+				goOPTap	= MyMethod.setInstantiate(  strOpeningResPath + "OPTap" );
+				MyMethod.setParrent ( ref goOPTap, ref goPanel5, Vector3.one, Vector3.zero ,"Under" );
+				bmOPTap	= goOPTap.GetComponent< BtnMng >();
+				twsOPTap	= goOPTap.GetComponent< TweenScale >();
 		}
 
 		private void hideGalleryIndex(){

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MyLibrary.MyDataType;
-using MyLibrary.MyMethod;
+using MyLibrary;
 
 public class GamePropertyMng : MonoBehaviour
 {
