@@ -10,11 +10,12 @@ public static class MainScene
 	{
 		GameObject goUIRoot = new GameObject( "UI Root" ) { placeholder = true };
 		Transform trRoot = goUIRoot.transform;
+		trRoot.localScale = Vector3.one * ( 2f / 720f );	// NGUI's UI Root: 720 pixels are 2 world units
 		trRoot.Find( "Panel3/BtnTwitterBoost" ).gameObject.tag = "SocialBtn";
-		wall( trRoot, "WallTop", new Vector3( 0f, 400f, 0f ) );
-		wall( trRoot, "WallDown", new Vector3( 0f, -400f, 0f ) );
-		wall( trRoot, "WallLeft", new Vector3( -300f, 0f, 0f ) );
-		wall( trRoot, "WallRight", new Vector3( 300f, 0f, 0f ) );
+		wall( trRoot, "WallTop", new Vector3( 0f, 400f, 0f ), new Vector3( 2000f, 10f, 10f ) );
+		wall( trRoot, "WallDown", new Vector3( 0f, -400f, 0f ), new Vector3( 2000f, 10f, 10f ) );
+		wall( trRoot, "WallLeft", new Vector3( -300f, 0f, 0f ), new Vector3( 10f, 2000f, 10f ) );
+		wall( trRoot, "WallRight", new Vector3( 300f, 0f, 0f ), new Vector3( 10f, 2000f, 10f ) );
 		new GameObject( "CharaVoice" );
 		trRoot.Find( "NextTime" ).GetComponent<UILabel>();
 
@@ -90,12 +91,12 @@ public static class MainScene
 		goManager.SetActive( true );
 	}
 
-	static void wall( Transform trRoot, string strName, Vector3 v3Pos )
+	static void wall( Transform trRoot, string strName, Vector3 v3Pos, Vector3 v3Size )
 	{
 		GameObject goWall = new GameObject( strName ) { tag = "Wall" };
 		goWall.transform.parent = trRoot;
 		goWall.transform.localPosition = v3Pos;
-		goWall.AddComponent<BoxCollider>().size = new Vector3( 2000f, 2000f, 10f );
+		goWall.AddComponent<BoxCollider>().size = v3Size;
 	}
 
 	/// <summary>The prefab table: for each Resources path, what must be on the prefab before anyone asks.</summary>
