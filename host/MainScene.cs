@@ -33,8 +33,8 @@ public static class MainScene
 		goManager.AddComponent<PPMng>();
 		goManager.AddComponent<SocialMng>();
 		goManager.AddComponent<AppMng>();
+		goManager.AddComponent<TextChange>();	// its Start runs before GameMng's, which may already use it
 		GameMng gcGame = goManager.AddComponent<GameMng>();
-		goManager.AddComponent<TextChange>();
 
 		gcGame.goPanel1 = trRoot.Find( "Panel1" ).gameObject;
 		gcGame.goPanel2 = trRoot.Find( "Panel2" ).gameObject;

@@ -46,6 +46,7 @@ public static class Host
 			break;
 		case "pause":
 			Engine.Pause( true );
+			Engine.Step( fStep );
 			break;
 		case "resume":
 			Engine.Pause( false );

@@ -1026,6 +1026,9 @@ public	void	nextScene()
 			gcPP.setPPAddMoneyPlus(200);
 			
 			gcPP.setPPHaveFood( 5 );
+			// The header and footer were built before the bonus, so they show it now.
+			updateMoneytext();
+			updateHaveFoodNo();
 		}
 		
 		// When resuming into a talk, header and footer exist but stay hidden until
