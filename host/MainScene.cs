@@ -99,6 +99,23 @@ public static class MainScene
 		goWall.AddComponent<BoxCollider>().size = v3Size;
 	}
 
+	/// <summary>A gallery page: its diary slots, locked (collider off) until the code unlocks them.</summary>
+	static void galleryPage( GameObject go, int iFirst, int iLast )
+	{
+		for( int i = iFirst; i <= iLast; i++ )
+			galleryButton( go.transform.Find( "Detail" + i ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "setGalleryDetailChara", i.ToString() ).GetComponent<BoxCollider>().enabled = false;
+	}
+
+	/// <summary>A button's BtnMng: its target, method and arguments.</summary>
+	static GameObject galleryButton( GameObject go, MyLibrary.MyDataType.EnumBtnTarget target, string strFunc, params string[] strArrArg )
+	{
+		BtnMng bm = go.AddComponent<BtnMng>();
+		bm.BtnTarget = target;
+		bm.strFuncName = strFunc;
+		bm.strArrArg = strArrArg;
+		return go;
+	}
+
 	/// <summary>The prefab table: for each Resources path, what must be on the prefab before anyone asks.</summary>
 	public static Dictionary<string, Action<GameObject>> Prefabs()
 	{
@@ -111,6 +128,47 @@ public static class MainScene
 				bm.strArrArg = new string[] { "2" };
 			} },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
+			// gallery
+			{ "Game/Gallery/GalleryP1", go => galleryPage( go, 1, 4 ) },
+			{ "Game/Gallery/GalleryP2", go => galleryPage( go, 5, 8 ) },
+			{ "Game/Gallery/GalleryP3", go => galleryPage( go, 9, 11 ) },
+			{ "Game/Gallery/GalleryDetailBg", go => {
+				galleryButton( go.transform.Find( "Voice" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "setGalleryVoice" );
+				galleryButton( go.transform.Find( "Close" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "closeGalleryDetail" );
+			} },
+			{ "Game/Gallery/GalleryStory", go => {
+				go.placeholder = false;	// its references are set below, not left to blank placeholders
+				GallaryStory gs = go.AddComponent<GallaryStory>();
+				go.placeholder = true;
+				gs.goPage01 = go.transform.Find( "Page01" ).gameObject;
+				gs.goLeftBtn = go.transform.Find( "Left" ).gameObject;
+				gs.uisLeftBtn = gs.goLeftBtn.GetComponent<UISprite>();
+				gs.bcLeftBtn = gs.goLeftBtn.GetComponent<BoxCollider>();
+				gs.goRightBtn = go.transform.Find( "Right" ).gameObject;
+				gs.uisRightBtn = gs.goRightBtn.GetComponent<UISprite>();
+				gs.bcRightBtn = gs.goRightBtn.GetComponent<BoxCollider>();
+				gs.uilPageLabel = go.transform.Find( "PageNum" ).GetComponent<UILabel>();
+				galleryButton( gs.goLeftBtn, MyLibrary.MyDataType.EnumBtnTarget.Parrent, "pageTap", "Left" );
+				galleryButton( gs.goRightBtn, MyLibrary.MyDataType.EnumBtnTarget.Parrent, "pageTap", "Right" );
+				galleryButton( gs.goPage01.transform.Find( "Chapter" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpChapter" );
+				for( int i = 1; i <= 9; i++ )
+					galleryButton( gs.goPage01.transform.Find( "Btn" + i ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpStory", ( ( i - 1 ) / 3 + 1 ).ToString(), ( ( i - 1 ) % 3 + 1 ).ToString() );
+				galleryButton( go.transform.Find( "Close" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "closePopUp", "GalleryStory" );
+			} },
+			{ "Game/Gallery/GalleryEDIndex", go => {
+				go.placeholder = false;
+				GalleryEDIndexMng gm = go.AddComponent<GalleryEDIndexMng>();
+				go.placeholder = true;
+				gm.goBtn01 = galleryButton( go.transform.Find( "Btn01" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpEDStory", "1" );
+				gm.goBtn02 = galleryButton( go.transform.Find( "Btn02" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpEDStory", "2" );
+				gm.goBtn03 = galleryButton( go.transform.Find( "Btn03" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpEDStory", "3" );
+			} },
+			{ "Game/StoryBall", go => galleryButton( go, MyLibrary.MyDataType.EnumBtnTarget.Manager, "getStoryBall" ) },
+			{ "Game/Story/StoryLv01", go => {
+				go.AddComponent<StoryLv01_01>();
+				galleryButton( go.transform.Find( "Next" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Parrent, "nextStory" );
+				galleryButton( go.transform.Find( "Close" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "closeStoryItemPopUp", "Story" );
+			} },
 		};
 	}
 }

@@ -2707,7 +2707,7 @@ public	void	openPopUp( string[] strArrArg )
 						// Closing the story list resets the chapter page to 1.
 						iGallreyPageNo = 1;
 			//ギャラリーストーリー閉じるのでギャラリー復帰
-			if( ! goPopUpStory )
+			if( ! goPopUpItemGet )
 			{
 				ctrlPopUpGalleryIndex( true );
 			}
@@ -3214,15 +3214,15 @@ goPopUpBgBlack.SetActive(true);
 		int iNO = int.Parse( str );
 		if(iNO >= 1 &&iNO <= 4 )
 		{
-		goPopUpStory.transform.FindChild("Close").gameObject.GetComponent<BtnMng>().strArrArg = new string[]{"Story","GalleryStoryClose","1"};
+		goPopUpItemGet.transform.FindChild("Close").gameObject.GetComponent<BtnMng>().strArrArg = new string[]{"Story","GalleryStoryClose","1"};
 		}
 		else if(iNO >= 5 &&iNO <= 8 )
 		{
-		goPopUpStory.transform.FindChild("Close").gameObject.GetComponent<BtnMng>().strArrArg = new string[]{"Story","GalleryStoryClose","2"};
+		goPopUpItemGet.transform.FindChild("Close").gameObject.GetComponent<BtnMng>().strArrArg = new string[]{"Story","GalleryStoryClose","2"};
 		}
 		else
 		{
-			goPopUpStory.transform.FindChild("Close").gameObject.GetComponent<BtnMng>().strArrArg = new string[]{"Story","GalleryStoryClose","3"};
+			goPopUpItemGet.transform.FindChild("Close").gameObject.GetComponent<BtnMng>().strArrArg = new string[]{"Story","GalleryStoryClose","3"};
 		}
   
 }
@@ -3264,9 +3264,9 @@ bEDinGallery = true;
 						// A Story close with a third argument comes from the gallery and reopens
 						// the chapter list at that page. With fewer arguments it closes the
 						// in-game item popup.
-						if( objArry.Length >= 2 )
+						if( objArry.Length >= 3 )
 						{
-								DestroyObject( goPopUpStory );
+								DestroyObject( goPopUpItemGet );
 								Resources.UnloadUnusedAssets();
 
 								iGallreyPageNo = 1;

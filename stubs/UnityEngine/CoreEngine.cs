@@ -102,9 +102,10 @@ namespace UnityEngine
 		// ---- messages: the most derived declaration, public or not, with 0 or 1 parameter ----
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
-		static MethodInfo FindMethod(Type type, string name, bool withValue)
+		static MethodInfo FindMethod(Type type, string name, Type valueType)
 		{
-			string key = type.FullName + "/" + name + "/" + withValue;
+			bool withValue = valueType != null;
+			string key = type.FullName + "/" + name + "/" + valueType;
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = type; found == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
@@ -115,7 +116,7 @@ namespace UnityEngine
 					if (m.Name != name) continue;
 					int n = m.GetParameters().Length;
 					if (n == 0) zero = m;
-					else if (n == 1) one = m;
+					else if (n == 1 && (one == null || m.GetParameters()[0].ParameterType.IsAssignableFrom(valueType))) one = m;
 				}
 				found = withValue && one != null ? one : (zero ?? one);
 			}
@@ -143,7 +144,7 @@ namespace UnityEngine
 		static bool Invoke(MonoBehaviour mb, string name, object value, out object result)
 		{
 			result = null;
-			MethodInfo m = FindMethod(mb.GetType(), name, value != null);
+			MethodInfo m = FindMethod(mb.GetType(), name, value == null ? null : value.GetType());
 			if (m == null) return false;
 			int n = m.GetParameters().Length;
 			if (n == 1 && value == null)
