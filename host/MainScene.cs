@@ -1,6 +1,7 @@
 // MainScene as the start builds it: the scene's objects, their inspector values, and the prefab table.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class MainScene
@@ -94,7 +95,7 @@ public static class MainScene
 	static void wall( Transform trRoot, string strName, Vector3 v3Pos, Vector3 v3Size )
 	{
 		GameObject goWall = new GameObject( strName ) { tag = "Wall" };
-		goWall.transform.parent = trRoot;
+		goWall.transform.SetParent( trRoot, false );
 		goWall.transform.localPosition = v3Pos;
 		goWall.AddComponent<BoxCollider>().size = v3Size;
 	}
@@ -111,6 +112,34 @@ public static class MainScene
 				bm.strArrArg = new string[] { "2" };
 			} },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
+			// food room
+			{ "Game/Food/Food1", go => food( go, "1" ) },
+			{ "Game/Food/Food2", go => food( go, "2" ) },
+			{ "Game/Food/Food3", go => food( go, "3" ) },
+			{ "Game/Money", go => {
+				go.tag = "Money";
+				go.AddComponent<Money>();
+				go.AddComponent<Rigidbody>();
+				go.AddComponent<BoxCollider>().size = new Vector3( 40f, 40f, 10f );
+				BtnMng bm = go.AddComponent<BtnMng>();
+				bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Self;
+				bm.strFuncName = "getMoney";
+			} },
 		};
+	}
+
+	/// <summary>A food: its button sends scFoodEat with the food type to itself; it wanders over the room's width.</summary>
+	static void food( GameObject go, string strType )
+	{
+		go.tag = "Food";
+		Food gcFood = go.AddComponent<Food>();
+		typeof( Food ).GetField( "fXPosMin", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( gcFood, -248f );
+		typeof( Food ).GetField( "fXPosMax", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( gcFood, 248f );
+		go.AddComponent<TweenScale>().enabled = false;	// the tap scale, started by setTapStart
+		EventDelegate.Set( go.AddComponent<TweenPosition>().onFinished, gcFood.stopMove );	// a finished move picks the next target
+		BtnMng bm = go.AddComponent<BtnMng>();
+		bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Self;
+		bm.strFuncName = "scFoodEat";
+		bm.strArrArg = new string[] { strType };
 	}
 }
