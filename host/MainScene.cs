@@ -18,6 +18,7 @@ public static class MainScene
 		wall( trRoot, "WallRight", new Vector3( 300f, 0f, 0f ), new Vector3( 10f, 2000f, 10f ) );
 		new GameObject( "CharaVoice" );
 		trRoot.Find( "NextTime" ).GetComponent<UILabel>();
+		trRoot.Find( "Panel1/UnderCollider" ).GetComponent<BtnMng>().strFuncName = "OnText";	// talks: a tap on the screen brings the hidden text box back
 
 		GameObject goWebView = new GameObject( "WebViewManager" );
 		goWebView.SetActive( false );
@@ -33,8 +34,8 @@ public static class MainScene
 		goManager.AddComponent<PPMng>();
 		goManager.AddComponent<SocialMng>();
 		goManager.AddComponent<AppMng>();
+		goManager.AddComponent<TextChange>();	// its Start (gcGm, gcPP) runs before GameMng's Start, which sets up the sister on a relaunch
 		GameMng gcGame = goManager.AddComponent<GameMng>();
-		goManager.AddComponent<TextChange>();
 
 		gcGame.goPanel1 = trRoot.Find( "Panel1" ).gameObject;
 		gcGame.goPanel2 = trRoot.Find( "Panel2" ).gameObject;
@@ -99,6 +100,14 @@ public static class MainScene
 		goWall.AddComponent<BoxCollider>().size = v3Size;
 	}
 
+	/// <summary>A button child with the method it sends (to the Manager unless its target is changed).</summary>
+	static BtnMng btn( GameObject go, string strChild, string strFunc )
+	{
+		BtnMng bm = go.transform.Find( strChild ).gameObject.AddComponent<BtnMng>();
+		bm.strFuncName = strFunc;
+		return bm;
+	}
+
 	/// <summary>The prefab table: for each Resources path, what must be on the prefab before anyone asks.</summary>
 	public static Dictionary<string, Action<GameObject>> Prefabs()
 	{
@@ -111,6 +120,26 @@ public static class MainScene
 				bm.strArrArg = new string[] { "2" };
 			} },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
+			// talks
+			{ "Common/TextBg", go => {
+				btn( go, "NextBtn", "skipText" );
+				btn( go, "LogBtn", "showLog" );
+			} },
+			{ "Common/Log", go => {
+				for( int i = 1; i <= 5; i++ ) {
+					BtnMng bm = btn( go, "TextLabel" + i, "playLogVoice" );
+					bm.strArrArg = new string[1];
+					bm.transform.Find( "Voice" ).gameObject.SetActive( false );
+					bm.gameObject.SetActive( false );
+				}
+			} },
+			{ "Game/Bg/Sister", go => go.AddComponent<BtnMng>().strFuncName = "tapSister" },
+			{ "Game/StoryBall", go => go.AddComponent<BtnMng>().strFuncName = "getStoryBall" },
+			{ "Game/Story/StoryLv01", go => {
+				go.AddComponent<TextChange>();
+				btn( go, "Next", "clickText" ).BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Parrent;
+				btn( go, "Close", "closeStoryItemPopUp" ).strArrArg = new string[] { "Story" };
+			} },
 		};
 	}
 }

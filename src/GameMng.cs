@@ -3251,6 +3251,9 @@ bEDinGallery = true;
 				MyMethod.setParrent ( ref goPopUpItemGet, ref goPanel4, Vector3.one , Vector3.zero, "Under" );
 
 				goPopUpItemGet.transform.FindChild("Get").gameObject.GetComponent< BtnMng >().strArrArg	= new string[]{ Lv.ToString(), No.ToString()	};
+				// The popup's own TextChange shows the story serif (the tables read when the ball appeared) on its text box.
+				goPopUpItemGet.GetComponent< TextChange >().setTextUILabel( goPopUpItemGet.transform.FindChild( "TextBox/Text" ).gameObject.GetComponent< UILabel >() );
+				goPopUpItemGet.GetComponent< TextChange >().awakeSerif( "Story" );
 		}
 	
 		//ストーリーボールゲット削除

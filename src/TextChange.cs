@@ -435,21 +435,20 @@ public class TextChange : MonoBehaviour
 		StringBuilder sb = new StringBuilder();
 		uilTextObj.text = sb.ToString();
 		// NGUI color markup such as "[FF0000]" (8 characters) and the closing "[-]" (3 characters)
-		// is copied whole in one step, so a half-written tag never shows on screen. A tag is only
-		// recognised when at least one character follows it; otherwise the "[" is typed as plain
-		// text.
+		// is copied whole in one step, so a half-written tag never shows on screen, also when the
+		// tag ends the text.
 		var r = new Regex(@"^\[[0-9A-F]{6}\]$");
 		yield return null;
 		while (len < text.Length) {
 			yield return new WaitForSeconds(fTextInterval);
 			var str = text.Substring(len, 1);
 			if (str == "[") {
-				if (len + 3 < text.Length) {
+				if (len + 3 <= text.Length) {
 					str = text.Substring(len, 3);
 					if (str == "[-]") {
 						sb.Append(str);
 						len += 3;
-					} else if (len + 8 < text.Length) {
+					} else if (len + 8 <= text.Length) {
 						str = text.Substring(len, 8);
 						if (r.IsMatch(str)) {
 							sb.Append(str);
@@ -713,7 +712,7 @@ public class TextChange : MonoBehaviour
 			gcGm.bSubCharaMabatakiFlg = false;
 			goSubChara.GetComponent<MabatakiSub>().enabled = false;
 			goSubChara.transform.FindChild("Mabuta").gameObject.GetComponent<UISprite>().depth = 0;
-		} else if (bNurseChangeFlg && sLoadText[iTextIndex, 9] != string.Empty && sLoadText[iTextIndex, 9] != string.Empty) {
+		} else if (bNurseChangeFlg && sLoadText[iTextIndex, 9] != string.Empty && sLoadText[iTextIndex, 9] != "99") {
 			uisSubCharaEyes.spriteName = "nurse_face_" + sLoadText[iTextIndex, 9];
 			gcGm.bSubCharaMabatakiFlg = true;
 			// 目を閉じている、目を開けている時のまばたきを防ぐ
@@ -1010,11 +1009,10 @@ public class TextChange : MonoBehaviour
 			uisBackChara.spriteName = "bg_s_" + sLoadText[iTextIndex, 5];
 		}
 
-		// Column 6: "0" shows the back mask. Hiding it with "99" is gated on the main character's
-		// mask being active.
+		// Column 6: "0" shows the back mask and "99" hides it. An empty cell leaves it as it is.
 		if (sLoadText[iTextIndex, 6] == "0") {
 			goBackCharaMask.SetActive(true);
-		} else if (goMainCharaMask.activeSelf && sLoadText[iTextIndex, 6] == "99") {
+		} else if (goBackCharaMask.activeSelf && sLoadText[iTextIndex, 6] == "99") {
 			goBackCharaMask.SetActive(false);
 		}
 	}
@@ -1558,7 +1556,8 @@ public class TextChange : MonoBehaviour
 
 
 	void ViewSerif(int TextIndex) {
-
+		string[,] sSerif = (this.gameObject.tag == "LvUpText") ? GameMng.sTextLvUp : GameMng.sText;
+		uilTextObj.text = MyCSVLoad._TextReplacement(sSerif[TextIndex, 1], '@');
 	}
 
 
