@@ -19,6 +19,7 @@ public static class MainScene
 		wall( trRoot, "WallRight", new Vector3( 300f, 0f, 0f ), new Vector3( 10f, 2000f, 10f ) );
 		new GameObject( "CharaVoice" );
 		trRoot.Find( "NextTime" ).GetComponent<UILabel>();
+		trRoot.Find( "Panel1/UnderCollider" ).GetComponent<BtnMng>().strFuncName = "OnText";	// talks: a tap on the screen brings the hidden text box back
 
 		GameObject goWebView = new GameObject( "WebViewManager" );
 		goWebView.SetActive( false );
@@ -117,10 +118,18 @@ public static class MainScene
 		return go;
 	}
 
+	/// <summary>A button child with the method it sends (to the Manager unless its target is changed).</summary>
+	static BtnMng btn( GameObject go, string strChild, string strFunc )
+	{
+		BtnMng bm = go.transform.Find( strChild ).gameObject.AddComponent<BtnMng>();
+		bm.strFuncName = strFunc;
+		return bm;
+	}
+
 	/// <summary>The prefab table: for each Resources path, what must be on the prefab before anyone asks.</summary>
 	public static Dictionary<string, Action<GameObject>> Prefabs()
 	{
-		return new Dictionary<string, Action<GameObject>>
+		Dictionary<string, Action<GameObject>> table = new Dictionary<string, Action<GameObject>>
 		{
 			{ "Opening/OPTap", go => {
 				BtnMng bm = go.AddComponent<BtnMng>();
@@ -183,7 +192,28 @@ public static class MainScene
 				bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Self;
 				bm.strFuncName = "getMoney";
 			} },
+			// talks
+			{ "Common/TextBg", go => {
+				btn( go, "NextBtn", "skipText" );
+				btn( go, "LogBtn", "showLog" );
+			} },
+			{ "Common/Log", go => {
+				for( int i = 1; i <= 5; i++ ) {
+					BtnMng bm = btn( go, "TextLabel" + i, "playLogVoice" );
+					bm.strArrArg = new string[1];
+					bm.transform.Find( "Voice" ).gameObject.SetActive( false );
+					bm.gameObject.SetActive( false );
+				}
+			} },
+			{ "Game/Bg/Sister", go => go.AddComponent<BtnMng>().strFuncName = "tapSister" },
 		};
+		// talks: the story popups after level 1 show the serif table through their own TextChange
+		for( int i = 2; i <= 11; i++ ) table.Add( "Game/Story/StoryLv" + i.ToString( "00" ), go => {
+			go.AddComponent<TextChange>();
+			btn( go, "Next", "clickText" ).BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Parrent;
+			btn( go, "Close", "closeStoryItemPopUp" ).strArrArg = new string[] { "Story" };
+		} );
+		return table;
 	}
 
 	/// <summary>A food: its button sends scFoodEat with the food type to itself; it wanders over the room's width.</summary>
