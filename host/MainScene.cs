@@ -33,8 +33,8 @@ public static class MainScene
 		goManager.AddComponent<PPMng>();
 		goManager.AddComponent<SocialMng>();
 		goManager.AddComponent<AppMng>();
+		goManager.AddComponent<TextChange>();	// its Start (gcGm, gcPP) runs before GameMng.Start, which rebuilds the room with setSister
 		GameMng gcGame = goManager.AddComponent<GameMng>();
-		goManager.AddComponent<TextChange>();
 
 		gcGame.goPanel1 = trRoot.Find( "Panel1" ).gameObject;
 		gcGame.goPanel2 = trRoot.Find( "Panel2" ).gameObject;
@@ -111,6 +111,40 @@ public static class MainScene
 				bm.strArrArg = new string[] { "2" };
 			} },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
+			// endings (a pressed choice lets the other button fade out)
+			{ "Game/ADV/UseSelect", go => {
+				button( go, "BtnUse", "pushSelect", "1" ).GetComponent<BoxCollider>().enabled = false;	// the true-end route opens once endings 1 and 2 are done
+				button( go, "BtnNoUse", "pushSelect", "0" );
+			} },
+			{ "Game/ADV/UseEDSelect", go => { button( go, "BtnUse", "pushEDSelect", "1" ); button( go, "BtnNoUse", "pushEDSelect", "0" ); } },
+			{ "Game/Ending/EDLogo", go => button( go, null, "showEDMsg" ) },
+			{ "Game/Ending/EDMsg", go => button( go, null, "showEDSelect" ) },
+			{ "Game/Ending/UseDetaSelect", go => { button( go, "BtnBack", "pushDetaSelect", "1" ); button( go, "BtnAllClear", "resetConfirm" ); } },
+			{ "Game/Ending/ResetConfirm", go => { button( go, "Yes", "pushDetaSelect", "0" ); button( go, "No", "closeResetConfirm" ); } },
+			{ "Game/ResetWindow", go => { button( go, "Yes", "execResetGameData" ); button( go, "No", "closeResetGameData" ); } },
+			{ "Game/Ending/StoryED1", go => storyED<StoryED1>( go ) },
+			{ "Game/Ending/StoryED2", go => storyED<StoryED2>( go ) },
+			{ "Game/Ending/StoryED3", go => storyED<StoryED3>( go ) },
 		};
+	}
+
+	/// <summary>A button (the prefab itself when strChild is null) that sends strFunc to the Manager, with its argument if any.</summary>
+	static GameObject button( GameObject go, string strChild, string strFunc, params string[] arrArg )
+	{
+		GameObject goBtn = strChild == null ? go : go.transform.Find( strChild ).gameObject;
+		goBtn.AddComponent<BoxCollider>();
+		BtnMng bm = goBtn.AddComponent<BtnMng>();
+		bm.strFuncName = strFunc;
+		bm.strArrArg = arrArg;
+		return goBtn;
+	}
+
+	/// <summary>An ending scene: its script on the prefab, Next sending nextText to it.</summary>
+	static void storyED<T>( GameObject go ) where T : StoryED
+	{
+		go.AddComponent<T>();
+		BtnMng bm = go.transform.Find( "Next" ).gameObject.AddComponent<BtnMng>();
+		bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Parrent;
+		bm.strFuncName = "nextText";
 	}
 }

@@ -815,6 +815,7 @@ public class TextChange : MonoBehaviour
 					gcPP.setCompEnd03();
 					break;
 				}
+				gcPP.setPPEndingType(gcGm.getEndingType());
 			} else if (gcGm.bGalleryOn && !gcGm.bOPinGallery) {
 				skipChapterHeadTalk();
 			} else {
@@ -1296,6 +1297,7 @@ public class TextChange : MonoBehaviour
 			strBGM = "END01";
 			break;
 		}
+		gcPP.setPPEndingType(gcGm.getEndingType());
 		AudioManager.instance._BGM_SetData(strBGM, false, AudioManager.instance.getBGMVol(), true);
 		AudioManager.instance._BGM_Play(strBGM);
 		StartCoroutine("changeBg", strBgNo);
