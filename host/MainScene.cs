@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using MyLibrary.MyDataType;
 
 public static class MainScene
 {
@@ -105,25 +106,7 @@ public static class MainScene
 	static void galleryPage( GameObject go, int iFirst, int iLast )
 	{
 		for( int i = iFirst; i <= iLast; i++ )
-			galleryButton( go.transform.Find( "Detail" + i ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "setGalleryDetailChara", i.ToString() ).GetComponent<BoxCollider>().enabled = false;
-	}
-
-	/// <summary>A button's BtnMng: its target, method and arguments.</summary>
-	static GameObject galleryButton( GameObject go, MyLibrary.MyDataType.EnumBtnTarget target, string strFunc, params string[] strArrArg )
-	{
-		BtnMng bm = go.AddComponent<BtnMng>();
-		bm.BtnTarget = target;
-		bm.strFuncName = strFunc;
-		bm.strArrArg = strArrArg;
-		return go;
-	}
-
-	/// <summary>A button child with the method it sends (to the Manager unless its target is changed).</summary>
-	static BtnMng btn( GameObject go, string strChild, string strFunc )
-	{
-		BtnMng bm = go.transform.Find( strChild ).gameObject.AddComponent<BtnMng>();
-		bm.strFuncName = strFunc;
-		return bm;
+			button( go, "Detail" + i, "setGalleryDetailChara", i.ToString() ).GetComponent<BoxCollider>().enabled = false;
 	}
 
 	/// <summary>The prefab table: for each Resources path, what must be on the prefab before anyone asks.</summary>
@@ -131,20 +114,15 @@ public static class MainScene
 	{
 		Dictionary<string, Action<GameObject>> table = new Dictionary<string, Action<GameObject>>
 		{
-			{ "Opening/OPTap", go => {
-				BtnMng bm = go.AddComponent<BtnMng>();
-				bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Manager;
-				bm.strFuncName = "setOpNext";
-				bm.strArrArg = new string[] { "2" };
-			} },
+			{ "Opening/OPTap", go => button( go, null, "setOpNext", "2" ) },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
 			// gallery
 			{ "Game/Gallery/GalleryP1", go => galleryPage( go, 1, 4 ) },
 			{ "Game/Gallery/GalleryP2", go => galleryPage( go, 5, 8 ) },
 			{ "Game/Gallery/GalleryP3", go => galleryPage( go, 9, 11 ) },
 			{ "Game/Gallery/GalleryDetailBg", go => {
-				galleryButton( go.transform.Find( "Voice" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "setGalleryVoice" );
-				galleryButton( go.transform.Find( "Close" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "closeGalleryDetail" );
+				button( go, "Voice", "setGalleryVoice" );
+				button( go, "Close", "closeGalleryDetail" );
 			} },
 			{ "Game/Gallery/GalleryStory", go => {
 				go.placeholder = false;	// its references are set below, not left to blank placeholders
@@ -158,26 +136,26 @@ public static class MainScene
 				gs.uisRightBtn = gs.goRightBtn.GetComponent<UISprite>();
 				gs.bcRightBtn = gs.goRightBtn.GetComponent<BoxCollider>();
 				gs.uilPageLabel = go.transform.Find( "PageNum" ).GetComponent<UILabel>();
-				galleryButton( gs.goLeftBtn, MyLibrary.MyDataType.EnumBtnTarget.Parrent, "pageTap", "Left" );
-				galleryButton( gs.goRightBtn, MyLibrary.MyDataType.EnumBtnTarget.Parrent, "pageTap", "Right" );
-				galleryButton( gs.goPage01.transform.Find( "Chapter" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpChapter" );
+				button( gs.goLeftBtn, null, "pageTap", "Left" ).BtnTarget = EnumBtnTarget.Parrent;
+				button( gs.goRightBtn, null, "pageTap", "Right" ).BtnTarget = EnumBtnTarget.Parrent;
+				button( gs.goPage01, "Chapter", "ctrlPopUpChapter" );
 				for( int i = 1; i <= 9; i++ )
-					galleryButton( gs.goPage01.transform.Find( "Btn" + i ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpStory", ( ( i - 1 ) / 3 + 1 ).ToString(), ( ( i - 1 ) % 3 + 1 ).ToString() );
-				galleryButton( go.transform.Find( "Close" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "closePopUp", "GalleryStory" );
+					button( gs.goPage01, "Btn" + i, "ctrlPopUpStory", ( ( i - 1 ) / 3 + 1 ).ToString(), ( ( i - 1 ) % 3 + 1 ).ToString() );
+				button( go, "Close", "closePopUp", "GalleryStory" );
 			} },
 			{ "Game/Gallery/GalleryEDIndex", go => {
 				go.placeholder = false;
 				GalleryEDIndexMng gm = go.AddComponent<GalleryEDIndexMng>();
 				go.placeholder = true;
-				gm.goBtn01 = galleryButton( go.transform.Find( "Btn01" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpEDStory", "1" );
-				gm.goBtn02 = galleryButton( go.transform.Find( "Btn02" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpEDStory", "2" );
-				gm.goBtn03 = galleryButton( go.transform.Find( "Btn03" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "ctrlPopUpEDStory", "3" );
+				gm.goBtn01 = button( go, "Btn01", "ctrlPopUpEDStory", "1" ).gameObject;
+				gm.goBtn02 = button( go, "Btn02", "ctrlPopUpEDStory", "2" ).gameObject;
+				gm.goBtn03 = button( go, "Btn03", "ctrlPopUpEDStory", "3" ).gameObject;
 			} },
-			{ "Game/StoryBall", go => galleryButton( go, MyLibrary.MyDataType.EnumBtnTarget.Manager, "getStoryBall" ) },
+			{ "Game/StoryBall", go => button( go, null, "getStoryBall" ) },
 			{ "Game/Story/StoryLv01", go => {
 				go.AddComponent<StoryLv01_01>();
-				galleryButton( go.transform.Find( "Next" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Parrent, "nextStory" );
-				galleryButton( go.transform.Find( "Close" ).gameObject, MyLibrary.MyDataType.EnumBtnTarget.Manager, "closeStoryItemPopUp", "Story" );
+				button( go, "Next", "nextStory" ).BtnTarget = EnumBtnTarget.Parrent;
+				button( go, "Close", "closeStoryItemPopUp", "Story" );
 			} },
 			// food room
 			{ "Game/Food/Food1", go => food( go, "1" ) },
@@ -188,30 +166,42 @@ public static class MainScene
 				go.AddComponent<Money>();
 				go.AddComponent<Rigidbody>();
 				go.AddComponent<BoxCollider>().size = new Vector3( 40f, 40f, 10f );
-				BtnMng bm = go.AddComponent<BtnMng>();
-				bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Self;
-				bm.strFuncName = "getMoney";
+				button( go, null, "getMoney" ).BtnTarget = EnumBtnTarget.Self;
 			} },
 			// talks
 			{ "Common/TextBg", go => {
-				btn( go, "NextBtn", "skipText" );
-				btn( go, "LogBtn", "showLog" );
+				button( go, "NextBtn", "skipText" );
+				button( go, "LogBtn", "showLog" );
 			} },
 			{ "Common/Log", go => {
 				for( int i = 1; i <= 5; i++ ) {
-					BtnMng bm = btn( go, "TextLabel" + i, "playLogVoice" );
+					BtnMng bm = button( go, "TextLabel" + i, "playLogVoice" );
 					bm.strArrArg = new string[1];
 					bm.transform.Find( "Voice" ).gameObject.SetActive( false );
 					bm.gameObject.SetActive( false );
 				}
 			} },
-			{ "Game/Bg/Sister", go => go.AddComponent<BtnMng>().strFuncName = "tapSister" },
+			{ "Game/Bg/Sister", go => button( go, null, "tapSister" ) },
+			// endings (a pressed choice lets the other button fade out)
+			{ "Game/ADV/UseSelect", go => {
+				button( go, "BtnUse", "pushSelect", "1" ).GetComponent<BoxCollider>().enabled = false;	// the true-end route opens once endings 1 and 2 are done
+				button( go, "BtnNoUse", "pushSelect", "0" );
+			} },
+			{ "Game/ADV/UseEDSelect", go => { button( go, "BtnUse", "pushEDSelect", "1" ); button( go, "BtnNoUse", "pushEDSelect", "0" ); } },
+			{ "Game/Ending/EDLogo", go => button( go, null, "showEDMsg" ) },
+			{ "Game/Ending/EDMsg", go => button( go, null, "showEDSelect" ) },
+			{ "Game/Ending/UseDetaSelect", go => { button( go, "BtnBack", "pushDetaSelect", "1" ); button( go, "BtnAllClear", "resetConfirm" ); } },
+			{ "Game/Ending/ResetConfirm", go => { button( go, "Yes", "pushDetaSelect", "0" ); button( go, "No", "closeResetConfirm" ); } },
+			{ "Game/ResetWindow", go => { button( go, "Yes", "execResetGameData" ); button( go, "No", "closeResetGameData" ); } },
+			{ "Game/Ending/StoryED1", go => storyED<StoryED1>( go ) },
+			{ "Game/Ending/StoryED2", go => storyED<StoryED2>( go ) },
+			{ "Game/Ending/StoryED3", go => storyED<StoryED3>( go ) },
 		};
 		// talks: the story popups after level 1 show the serif table through their own TextChange
 		for( int i = 2; i <= 11; i++ ) table.Add( "Game/Story/StoryLv" + i.ToString( "00" ), go => {
 			go.AddComponent<TextChange>();
-			btn( go, "Next", "clickText" ).BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Parrent;
-			btn( go, "Close", "closeStoryItemPopUp" ).strArrArg = new string[] { "Story" };
+			button( go, "Next", "clickText" ).BtnTarget = EnumBtnTarget.Parrent;
+			button( go, "Close", "closeStoryItemPopUp", "Story" );
 		} );
 		return table;
 	}
@@ -225,9 +215,23 @@ public static class MainScene
 		typeof( Food ).GetField( "fXPosMax", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( gcFood, 248f );
 		go.AddComponent<TweenScale>().enabled = false;	// the tap scale, started by setTapStart
 		EventDelegate.Set( go.AddComponent<TweenPosition>().onFinished, gcFood.stopMove );	// a finished move picks the next target
-		BtnMng bm = go.AddComponent<BtnMng>();
-		bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Self;
-		bm.strFuncName = "scFoodEat";
-		bm.strArrArg = new string[] { strType };
+		button( go, null, "scFoodEat", strType ).BtnTarget = EnumBtnTarget.Self;
+	}
+
+	/// <summary>A button (the prefab itself when strChild is null): its BtnMng sends strFunc with its arguments, to the Manager unless its target is changed.</summary>
+	static BtnMng button( GameObject go, string strChild, string strFunc, params string[] arrArg )
+	{
+		GameObject goBtn = strChild == null ? go : go.transform.Find( strChild ).gameObject;
+		BtnMng bm = goBtn.AddComponent<BtnMng>();
+		bm.strFuncName = strFunc;
+		bm.strArrArg = arrArg;
+		return bm;
+	}
+
+	/// <summary>An ending scene: its script on the prefab, Next sending nextText to it.</summary>
+	static void storyED<T>( GameObject go ) where T : StoryED
+	{
+		go.AddComponent<T>();
+		button( go, "Next", "nextText" ).BtnTarget = EnumBtnTarget.Parrent;
 	}
 }
