@@ -33,8 +33,8 @@ public static class MainScene
 		goManager.AddComponent<PPMng>();
 		goManager.AddComponent<SocialMng>();
 		goManager.AddComponent<AppMng>();
+		goManager.AddComponent<TextChange>();	// its Start (gcGm, gcPP) runs before GameMng.Start, which rebuilds the room with setSister
 		GameMng gcGame = goManager.AddComponent<GameMng>();
-		goManager.AddComponent<TextChange>();
 
 		gcGame.goPanel1 = trRoot.Find( "Panel1" ).gameObject;
 		gcGame.goPanel2 = trRoot.Find( "Panel2" ).gameObject;
@@ -88,6 +88,7 @@ public static class MainScene
 		AppMng gcApp = goManager.GetComponent<AppMng>();
 		gcApp.bDebug = Environment.GetEnvironmentVariable( "GAME_DEBUG" ) == "1";
 		gcApp.iLevelMaxNum = 12;
+		typeof( AppMng ).GetField( "AndroidLineUrl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic ).SetValue( gcApp, "line://msg/text/" );
 		goManager.SetActive( true );
 	}
 
@@ -99,11 +100,62 @@ public static class MainScene
 		goWall.AddComponent<BoxCollider>().size = v3Size;
 	}
 
+	/// <summary>A character: tagged Chara, its tween's end calls setCharaObjTwpEnd, a tap on its image plays a voice; eat effect and speech bubble start hidden.</summary>
+	static void chara( GameObject go )
+	{
+		go.tag = "Chara";
+		CharaCtrl gcChara = go.AddComponent<CharaCtrl>();
+		TweenPosition twp = go.AddComponent<TweenPosition>();
+		twp.enabled = false;
+		EventDelegate.Set( twp.onFinished, gcChara.setCharaObjTwpEnd );
+		go.AddComponent<AudioSource>().clip = AudioClip.Create( "eat", 4410, 1, 44100, false );
+		GameObject goImg = go.transform.Find( "ImgChara" ).gameObject;
+		goImg.AddComponent<TweenPosition>().style = UITweener.Style.PingPong;
+		BtnMng bm = goImg.AddComponent<BtnMng>();
+		bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Chara;
+		bm.strFuncName = "ctrlCharaVoice";
+		go.transform.Find( "ImgEat" ).gameObject.SetActive( false );
+		go.transform.Find( "ImgSerif" ).gameObject.SetActive( false );
+	}
+
 	/// <summary>The prefab table: for each Resources path, what must be on the prefab before anyone asks.</summary>
 	public static Dictionary<string, Action<GameObject>> Prefabs()
 	{
 		return new Dictionary<string, Action<GameObject>>
 		{
+			// character room
+			{ "Game/Footer", go => {
+				GameObject goFood = go.transform.Find( "Food" ).gameObject;
+				goFood.tag = "FoodBtn";
+				goFood.AddComponent<FoodBtnCtr>();
+				BtnMng bm = goFood.AddComponent<BtnMng>();
+				bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Chara;
+				bm.strFuncName = "execFoodEat";
+				goFood.transform.Find( "HaveFoodNo" ).gameObject.tag = "HaveFoodNo";
+				GameObject goTwn = goFood.transform.Find( "TwnFood" ).gameObject;
+				goTwn.SetActive( false );
+				EventDelegate.Set( goTwn.AddComponent<TweenPosition>().onFinished, goTwn.AddComponent<FoodEffectDestroy>().destroyThis );
+			} },
+			{ "Game/Chara/Chara1", chara },
+			{ "Game/Chara/Chara2", chara },
+			{ "Game/Chara/Chara3", chara },
+			{ "Game/Chara/Chara4", chara },
+			{ "Game/Chara/Chara5", chara },
+			{ "Game/Chara/Chara6", chara },
+			{ "Game/Chara/Chara7", chara },
+			{ "Game/Chara/Chara8", chara },
+			{ "Game/Chara/Chara9", chara },
+			{ "Game/Chara/Chara10", chara },
+			{ "Game/Chara/Chara11", chara },
+			{ "Game/Chara/Chara11_2", chara },
+			{ "Game/Chara/Chara12", chara },
+			{ "Game/LvUpBeforeWhiteFade", go => {
+				go.AddComponent<UISprite>().alpha = 0f;
+				TweenAlpha twa = go.AddComponent<TweenAlpha>();
+				twa.enabled = false;
+				twa.from = 0f;
+				twa.to = 1f;
+			} },
 			{ "Opening/OPTap", go => {
 				BtnMng bm = go.AddComponent<BtnMng>();
 				bm.BtnTarget = MyLibrary.MyDataType.EnumBtnTarget.Manager;

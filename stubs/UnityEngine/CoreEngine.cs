@@ -423,6 +423,8 @@ namespace UnityEngine
 				}
 		}
 
+		static MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
 		// Objects are mapped; arrays and lists are copied so that the clone does not share them.
 		static object Remap(object v, Dictionary<Object, Object> map)
 		{
@@ -442,6 +444,17 @@ namespace UnityEngine
 				foreach (object e in (IList)v) n.Add(Remap(e, map));
 				return n;
 			}
+			// A [Serializable] class of the game or its plug-ins (an NGUI EventDelegate) is copied with its fields mapped.
+			if (v != null && v.GetType().IsClass && v.GetType().Assembly == typeof(Engine).Assembly && v.GetType().IsDefined(typeof(SerializableAttribute), false))
+			{
+				object n = memberwiseClone.Invoke(v, null);
+				foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					f.SetValue(n, Remap(f.GetValue(n), map));
+				return n;
+			}
+			// A callback on a script of the copied hierarchy calls the copy.
+			Delegate d = v as Delegate;
+			if (d != null && d.Target is Object && map.TryGetValue((Object)d.Target, out m)) return Delegate.CreateDelegate(d.GetType(), m, d.Method);
 			return v;
 		}
 	}
