@@ -135,6 +135,7 @@ public static class MainScene
 				GameObject goTwn = goFood.transform.Find( "TwnFood" ).gameObject;
 				goTwn.SetActive( false );
 				EventDelegate.Set( goTwn.AddComponent<TweenPosition>().onFinished, goTwn.AddComponent<FoodEffectDestroy>().destroyThis );
+				go.transform.Find( "PopUPText" ).gameObject.tag = "LvUpText";
 			} },
 			{ "Game/Chara/Chara1", chara },
 			{ "Game/Chara/Chara2", chara },
