@@ -91,6 +91,7 @@ public static class MainScene
 		AppMng gcApp = goManager.GetComponent<AppMng>();
 		gcApp.bDebug = Environment.GetEnvironmentVariable( "GAME_DEBUG" ) == "1";
 		gcApp.iLevelMaxNum = 12;
+		typeof( AppMng ).GetField( "AndroidLineUrl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic ).SetValue( gcApp, "line://msg/text/" );
 		goManager.SetActive( true );
 	}
 
@@ -109,12 +110,48 @@ public static class MainScene
 			button( go, "Detail" + i, "setGalleryDetailChara", i.ToString() ).GetComponent<BoxCollider>().enabled = false;
 	}
 
+	/// <summary>A character: tagged Chara, its tween's end calls setCharaObjTwpEnd, a tap on its image plays a voice; eat effect and speech bubble start hidden.</summary>
+	static void chara( GameObject go )
+	{
+		go.tag = "Chara";
+		CharaCtrl gcChara = go.AddComponent<CharaCtrl>();
+		TweenPosition twp = go.AddComponent<TweenPosition>();
+		twp.enabled = false;
+		EventDelegate.Set( twp.onFinished, gcChara.setCharaObjTwpEnd );
+		go.AddComponent<AudioSource>().clip = AudioClip.Create( "eat", 4410, 1, 44100, false );
+		GameObject goImg = go.transform.Find( "ImgChara" ).gameObject;
+		goImg.AddComponent<TweenPosition>().style = UITweener.Style.PingPong;
+		button( goImg, null, "ctrlCharaVoice" ).BtnTarget = EnumBtnTarget.Chara;
+		go.transform.Find( "ImgEat" ).gameObject.SetActive( false );
+		go.transform.Find( "ImgSerif" ).gameObject.SetActive( false );
+	}
+
 	/// <summary>The prefab table: for each Resources path, what must be on the prefab before anyone asks.</summary>
 	public static Dictionary<string, Action<GameObject>> Prefabs()
 	{
 		Dictionary<string, Action<GameObject>> table = new Dictionary<string, Action<GameObject>>
 		{
 			{ "Opening/OPTap", go => button( go, null, "setOpNext", "2" ) },
+			// character room
+			{ "Game/Footer", go => {
+				GameObject goFood = go.transform.Find( "Food" ).gameObject;
+				goFood.tag = "FoodBtn";
+				goFood.AddComponent<FoodBtnCtr>();
+				button( goFood, null, "execFoodEat" ).BtnTarget = EnumBtnTarget.Chara;
+				goFood.transform.Find( "HaveFoodNo" ).gameObject.tag = "HaveFoodNo";
+				GameObject goTwn = goFood.transform.Find( "TwnFood" ).gameObject;
+				goTwn.SetActive( false );
+				EventDelegate.Set( goTwn.AddComponent<TweenPosition>().onFinished, goTwn.AddComponent<FoodEffectDestroy>().destroyThis );
+				go.transform.Find( "PopUPText" ).gameObject.tag = "LvUpText";
+			} },
+			{ "Game/Chara/Chara11_2", chara },
+			{ "Game/LvUpBeforeWhiteFade", go => {
+				go.AddComponent<UISprite>().alpha = 0f;
+				TweenAlpha twa = go.AddComponent<TweenAlpha>();
+				twa.enabled = false;
+				twa.from = 0f;
+				twa.to = 1f;
+			} },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
 			// gallery
 			{ "Game/Gallery/GalleryP1", go => galleryPage( go, 1, 4 ) },
@@ -203,6 +240,7 @@ public static class MainScene
 			button( go, "Next", "clickText" ).BtnTarget = EnumBtnTarget.Parrent;
 			button( go, "Close", "closeStoryItemPopUp", "Story" );
 		} );
+		for( int i = 1; i <= 12; i++ ) table.Add( "Game/Chara/Chara" + i, chara );
 		return table;
 	}
 
