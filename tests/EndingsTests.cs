@@ -1,6 +1,7 @@
 // The endings: the route choice, the ending talk and its choice, after the ending (new round / data reset), the ending scenes.
 using System;
 using System.IO;
+using System.Linq;
 using MyLibrary;
 using UnityEngine;
 using Xunit;
@@ -12,17 +13,8 @@ public class EndingsTests
 	/// <summary>A save at the last chapter (level 11, help read, route chosen, all events seen), plus the given keys.</summary>
 	static void startAt( params (string, int)[] arrKeys )
 	{
-		string strDir = Directory.CreateTempSubdirectory( "save" ).FullName;
-		Environment.SetEnvironmentVariable( "GAME_SAVE_DIR", strDir );
-		Engine.Reset();
-		foreach( string strKey in new[] { "Opening", "Help", "Help2", "Help3", "isRouteSelected" } ) PlayerPrefs.SetInt( strKey, 1 );
-		PlayerPrefs.SetInt( "NowLv", 11 );
-		PlayerPrefs.SetInt( "NowStep", 3 );
-		PlayerPrefs.SetInt( "Money", 300 );
-		PlayerPrefs.SetInt( "Food", 5 );
-		foreach( (string, int) kv in arrKeys ) PlayerPrefs.SetInt( kv.Item1, kv.Item2 );
-		PlayerPrefs.Save();
-		Scene.Start( strDir );
+		Scene.StartWith( new[] { ( "Opening", 1 ), ( "Help", 1 ), ( "Help2", 1 ), ( "Help3", 1 ), ( "isRouteSelected", 1 ),
+			( "NowLv", 11 ), ( "NowStep", 3 ), ( "Money", 300 ), ( "Food", 5 ) }.Concat( arrKeys ).ToArray() );
 	}
 
 	static GameObject find( string strPath ) { return GameObject.Find( "UI Root/" + strPath ); }

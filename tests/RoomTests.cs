@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using EnumCharaState = MyLibrary.MyDataType.EnumCharaState;
@@ -9,13 +9,8 @@ public class RoomTests
 	/// <summary>Launches straight into the character room on a save holding these ints ("Key=Value ...").</summary>
 	static void startRoom( string strPrefs, string strWait = "wait 1" )
 	{
-		string strDir = Directory.CreateTempSubdirectory( "save" ).FullName;
-		Environment.SetEnvironmentVariable( "GAME_SAVE_DIR", strDir );
-		Engine.Reset();
-		foreach( string strPair in ( "Opening=1 Help=1 Money=200 " + strPrefs ).Split( ' ', StringSplitOptions.RemoveEmptyEntries ) )
-			PlayerPrefs.SetInt( strPair.Split( '=' )[0], int.Parse( strPair.Split( '=' )[1] ) );
-		PlayerPrefs.Save();
-		Scene.Start( strDir );
+		Scene.StartWith( ( "Opening=1 Help=1 Money=200 " + strPrefs ).Split( ' ', StringSplitOptions.RemoveEmptyEntries )
+			.Select( strPair => ( strPair.Split( '=' )[0], int.Parse( strPair.Split( '=' )[1] ) ) ).ToArray() );
 		Scene.Run( strWait );
 	}
 

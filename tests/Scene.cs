@@ -18,6 +18,16 @@ public static class Scene
 		Host.Start();
 	}
 
+	/// <summary>Starts on a fresh save that already holds these ints.</summary>
+	public static void StartWith( params (string, int)[] arrPrefs )
+	{
+		strSaveDir = Directory.CreateTempSubdirectory( "save" ).FullName;
+		Environment.SetEnvironmentVariable( "GAME_SAVE_DIR", strSaveDir );
+		Engine.Reset();
+		foreach( (string strKey, int iValue) in arrPrefs ) PlayerPrefs.SetInt( strKey, iValue );
+		Host.Start();
+	}
+
 	/// <summary>Quits and launches again on the same save.</summary>
 	public static void Restart()
 	{

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,12 +12,7 @@ public class TalksTests
 	/// <summary>Starts on a fresh save that holds these ints (the opening and help already seen).</summary>
 	static void startWith( params (string, int)[] arrPrefs )
 	{
-		Scene.strSaveDir = Directory.CreateTempSubdirectory( "save" ).FullName;
-		Environment.SetEnvironmentVariable( "GAME_SAVE_DIR", Scene.strSaveDir );
-		Engine.Reset();
-		foreach( string strKey in new[] { "Opening", "Help", "Help2", "Help3", "isTutorailEnd" } ) PlayerPrefs.SetInt( strKey, 1 );
-		foreach( (string strKey, int iValue) in arrPrefs ) PlayerPrefs.SetInt( strKey, iValue );
-		Host.Start();
+		Scene.StartWith( new[] { ( "Opening", 1 ), ( "Help", 1 ), ( "Help2", 1 ), ( "Help3", 1 ), ( "isTutorailEnd", 1 ) }.Concat( arrPrefs ).ToArray() );
 	}
 
 	static GameObject find( string strPath ) { return GameObject.Find( strPath ); }
