@@ -92,6 +92,7 @@ public static class MainScene
 		gcApp.bDebug = Environment.GetEnvironmentVariable( "GAME_DEBUG" ) == "1";
 		gcApp.iLevelMaxNum = 12;
 		typeof( AppMng ).GetField( "AndroidLineUrl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic ).SetValue( gcApp, "line://msg/text/" );
+		gcApp.AndroidReviewUrl = "market://details?id=game";
 		goManager.SetActive( true );
 	}
 
@@ -233,6 +234,15 @@ public static class MainScene
 			{ "Game/Ending/StoryED1", go => storyED<StoryED1>( go ) },
 			{ "Game/Ending/StoryED2", go => storyED<StoryED2>( go ) },
 			{ "Game/Ending/StoryED3", go => storyED<StoryED3>( go ) },
+			// popups
+			{ "Game/Help", go => {
+				BtnMng bm = button( go, "next", "setHelpNext", "1" );
+				bm.BtnTarget = EnumBtnTarget.Other;
+				bm.strTOName = "Panel4";
+			} },
+			{ "Game/Shop", go => go.transform.Find( "BuyNumTxt" ).gameObject.AddComponent<UILabel>().text = "1" },
+			{ "Game/Setting", go => go.transform.Find( "StaffContents" ).gameObject.SetActive( false ) },
+			{ "Game/ItemUseBg", go => go.tag = "BonusBG" },
 		};
 		// talks: the story popups after level 1 show the serif table through their own TextChange
 		for( int i = 2; i <= 11; i++ ) table.Add( "Game/Story/StoryLv" + i.ToString( "00" ), go => {

@@ -101,6 +101,7 @@ public class GameMng : GamePropertyMng
 
 				gcPP.getPPHelpState();
 				gcPP.getPPHelp2State();
+				gcPP.getPPHelp3State();
 
 				gcPP.getPPHaveMoney();
 
@@ -1100,6 +1101,7 @@ public	void	nextScene()
 								S_Header.goObj	= MyMethod.setInstantiate(  strGameResPath + "Header" );
 								MyMethod.setParrent ( ref S_Header.goObj, ref goPanel3, "Top" );
 								S_Header.S_Help.goObj = S_Header.goObj.transform.FindChild( "Help" ).gameObject;
+								S_Header.S_Review.goObj = S_Header.goObj.transform.FindChild( "Review" ).gameObject;
 								S_Header.S_Status.goObj = S_Header.goObj.transform.FindChild( "Status" ).gameObject;
 						}
 						else
@@ -1142,6 +1144,7 @@ public	void	nextScene()
 						getFooterBtnProperty( ref S_Footer.S_Item );
 						getFooterBtnProperty( ref S_Footer.S_Gallery );
 						getHeaderBtnProperty( ref S_Header.S_Help );
+						getHeaderBtnProperty( ref S_Header.S_Review );
 						getFooterBtnProperty( ref S_Footer.S_Setting );
 			
 						getHeaderStatusProperty( ref S_Header.S_Status );
@@ -2469,6 +2472,7 @@ public	void	openPopUp( string[] strArrArg )
 						
 						goTmp = S_ItemAndShop.goObj.transform.FindChild( "HaveMoneyTxt" ).gameObject;
 						S_ItemAndShop.uilHaveMoneyTxt	= goTmp.GetComponent< UILabel >();
+						S_ItemAndShop.uilBuyNumTxt	= S_ItemAndShop.goObj.transform.FindChild( "BuyNumTxt" ).gameObject.GetComponent< UILabel >();
 						goTmp = null;
 
 						// The shop logic is added as a component on panel 4 and removed again when
@@ -3049,7 +3053,9 @@ public	void	openPopUp( string[] strArrArg )
 						S_Help.goContents = S_Help.goObj.transform.FindChild( "Contents" ).gameObject;
 						S_Help.uisContents = S_Help.goContents.GetComponent< UISprite >();
 						
-						goHelpNextBc = S_Help.goObj.transform.FindChild( "next" ).gameObject;
+						goHelpNextBc = S_Help.goNext = S_Help.goObj.transform.FindChild( "next" ).gameObject;
+						S_Help.twsNext = S_Help.goNext.GetComponent< TweenScale >();
+						S_Help.bmNext = S_Help.goNext.GetComponent< BtnMng >();
 						goHelpCancelBtn = S_Help.goObj.transform.FindChild( "Close" ).gameObject;
 
 			if( gcPP.iHelpState2 == 0 && gcPP.iHelpState == 1 && gcPP.iHelpState3 == 1)
@@ -3140,6 +3146,9 @@ public	void	openPopUp( string[] strArrArg )
 
 						S_Setting.goObjSetting		= S_Setting.goObj.transform.FindChild( "SettingContents" ).gameObject;
 						S_Setting.goObjSettingSound	= S_Setting.goObjSetting.transform.FindChild( "SoundOnOff" ).gameObject;
+						S_Setting.goObjSettingStaff	= S_Setting.goObjSetting.transform.FindChild( "Staff" ).gameObject;
+						S_Setting.goObjStaff		= S_Setting.goObj.transform.FindChild( "StaffContents" ).gameObject;
+						S_Setting.goObjStaffBack	= S_Setting.goObjStaff.transform.FindChild( "Back" ).gameObject;
 
 						
 						S_Footer.S_Setting.goObj.GetComponent< TweenScale >().ResetToBeginning();
@@ -3422,7 +3431,7 @@ bEDinGallery = true;
 						break;
 				}
 
-				if( strArrArg[0] != "Gallery" || strArrArg[0] != "GalleryStory" || strArrArg[0] != "GalleryEDIndex")
+				if( strArrArg[0] != "Gallery" && strArrArg[0] != "GalleryStory" && strArrArg[0] != "GalleryEDIndex")
 				{
 						if( strArrArg[0] != "Help" )
 						{
@@ -3446,6 +3455,7 @@ bEDinGallery = true;
 			}
 			
 				bItemUseFlg = true;
+				fFoodInterval = fFoodAppearTimeItem;
 				AudioManager.instance._SE_PlayVolume( "kusuri", 1, false );
 
 				S_Footer.S_Gallery.goObj.GetComponent< BoxCollider >().enabled	= false;

@@ -71,7 +71,7 @@ public class ItemShop : MonoBehaviour{
 	// ボタンイベント：購入制御
 	//-----------------------------------------------
 	public void buyItem(){
-
+		execItemBuy();
 	}
 	public void execItemBuy(){
 		// A purchase needs a count above zero, the count plus owned items within iHaveMaxItem, and
