@@ -33,8 +33,8 @@ public static class MainScene
 		goManager.AddComponent<PPMng>();
 		goManager.AddComponent<SocialMng>();
 		goManager.AddComponent<AppMng>();
+		goManager.AddComponent<TextChange>();	// its Start (gcGm, gcPP) runs before GameMng.Start, which rebuilds the room with setSister
 		GameMng gcGame = goManager.AddComponent<GameMng>();
-		goManager.AddComponent<TextChange>();
 
 		gcGame.goPanel1 = trRoot.Find( "Panel1" ).gameObject;
 		gcGame.goPanel2 = trRoot.Find( "Panel2" ).gameObject;
@@ -111,6 +111,8 @@ public static class MainScene
 				bm.strArrArg = new string[] { "2" };
 			} },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
+			// social
+			{ "Game/PopUpSocial", go => go.AddComponent<PopUpSocial>() },
 		};
 	}
 }

@@ -128,15 +128,6 @@ public class GameMng : GamePropertyMng
 						goDebugBtns.SetActive( true );
 				}
 
-				// The bonus timer resumes only outside a talk scene. It is re-judged when the talk
-				// ends.
-				if ( PlayerPrefs.GetInt ( "PreBonusFlg" ) == 1 ||PlayerPrefs.GetFloat("BonusRemainTime")>0)
-				{
-						if (!gcPP.getIsTalking ()) {
-								gcSm.remainBonusTimeJudge ();
-						}
-				}
-
 				// Resuming a normal talk scene. An empty ending state plus the 9999 marker means
 				// the final evolution finished and belongs to the ending branch below.
 				if ( gcPP.getIsTalking() && gcPP.strEndingState == string.Empty && PlayerPrefs.GetInt("iEndingType",0) != 9999 )
@@ -232,6 +223,15 @@ public class GameMng : GamePropertyMng
 						setOpeningDisplay();
 				}
 
+
+				// The bonus timer resumes only outside a talk scene. It is re-judged when the talk
+				// ends.
+				if ( PlayerPrefs.GetInt ( "PreBonusFlg" ) == 1 ||PlayerPrefs.GetFloat("BonusRemainTime")>0)
+				{
+						if (!gcPP.getIsTalking ()) {
+								gcSm.remainBonusTimeJudge ();
+						}
+				}
 
 				// The first character always counts as obtained, so gallery page 1 has at least
 				// one entry.
