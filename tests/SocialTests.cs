@@ -90,6 +90,11 @@ public class SocialTests
 		Assert.NotNull( popUp );
 		Scene.Run( "send PopUpSocial(Clone) closeThisObj" );
 		Assert.Null( popUp );
+		// a cooldown that ended more than a minute ago lets the next share in
+		PlayerPrefs.SetString( "BonusEndTime", "" + ( nowSeconds - 61 ) );
+		Scene.Run( "send Manager weCanSocial" );
+		Assert.Equal( "button_bg2_twitter_ON", socialBtn.GetComponent<UISprite>().spriteName );
+		Assert.True( socialBtn.GetComponent<BoxCollider>().enabled );
 		Scene.NoErrors();
 	}
 
@@ -104,7 +109,10 @@ public class SocialTests
 			startRoom();
 		}
 		finally { Environment.SetEnvironmentVariable( "GAME_WEBVIEW_URL", null ); }
-		Assert.Equal( "file:///tmp/page.html", File.ReadAllText( Path.Combine( Application.temporaryCachePath, "webview.txt" ) ) );
+		string strCache = Path.Combine( Application.temporaryCachePath, "webview.txt" );
+		// the request runs in the background: frames go on until it is done
+		for( int i = 0; i < 200 && !File.Exists( strCache ); i++ ) { System.Threading.Thread.Sleep( 10 ); Engine.Step( Host.fStep ); }
+		Assert.Equal( "file:///tmp/page.html", File.ReadAllText( strCache ) );
 		Scene.NoErrors();
 	}
 
