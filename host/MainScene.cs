@@ -210,6 +210,7 @@ public static class MainScene
 			{ "Common/TextBg", go => {
 				button( go, "NextBtn", "skipText" );
 				button( go, "LogBtn", "showLog" );
+				go.transform.Find( "EndMark" ).gameObject.AddComponent<EndMark>();
 			} },
 			{ "Common/Log", go => {
 				for( int i = 1; i <= 5; i++ ) {
@@ -243,6 +244,8 @@ public static class MainScene
 			{ "Game/Shop", go => go.transform.Find( "BuyNumTxt" ).gameObject.AddComponent<UILabel>().text = "1" },
 			{ "Game/Setting", go => go.transform.Find( "StaffContents" ).gameObject.SetActive( false ) },
 			{ "Game/ItemUseBg", go => go.tag = "BonusBG" },
+			// social
+			{ "Game/PopUpSocial", go => go.AddComponent<PopUpSocial>() },
 		};
 		// talks: the story popups after level 1 show the serif table through their own TextChange
 		for( int i = 2; i <= 11; i++ ) table.Add( "Game/Story/StoryLv" + i.ToString( "00" ), go => {
