@@ -91,7 +91,7 @@ public static class MainScene
 		AppMng gcApp = goManager.GetComponent<AppMng>();
 		gcApp.bDebug = Environment.GetEnvironmentVariable( "GAME_DEBUG" ) == "1";
 		gcApp.iLevelMaxNum = 12;
-		typeof( AppMng ).GetField( "AndroidLineUrl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic ).SetValue( gcApp, "line://msg/text/" );
+		typeof( AppMng ).GetField( "AndroidLineUrl", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( gcApp, "line://msg/text/" );
 		gcApp.AndroidReviewUrl = "market://details?id=game";
 		goManager.SetActive( true );
 	}
