@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	/// <summary>Runs in the background; a coroutine that yields it waits (as a nested IEnumerator) until isDone.</summary>
+	/// <summary>An http(s) request runs in the background; a coroutine that yields it waits (as a nested IEnumerator) until isDone.</summary>
 	public class WWW : IEnumerator
 	{
 		static readonly HttpClient client = new HttpClient();
@@ -23,28 +23,26 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			Task.Run(async () =>
-			{
-				try
+			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+				Task.Run(async () =>
 				{
-					if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+					try
 					{
 						HttpResponseMessage res = await client.GetAsync(url);
 						byte[] data = await res.Content.ReadAsByteArrayAsync();
 						if (res.IsSuccessStatusCode) bytes = data;
 						else error = (int)res.StatusCode + " " + res.ReasonPhrase;
 					}
-					else if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
-						bytes = File.ReadAllBytes(new Uri(url).LocalPath);
-					else
-						bytes = File.ReadAllBytes(url);
-				}
-				catch (Exception e)
-				{
-					error = e.Message;
-				}
+					catch (Exception e) { error = e.Message; }
+					done = true;
+				});
+			else
+			{
+				// A file is read at once, so its result never depends on how fast game time runs.
+				try { bytes = File.ReadAllBytes(url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url); }
+				catch (Exception e) { error = e.Message; }
 				done = true;
-			});
+			}
 		}
 
 		public object Current { get { return null; } }
