@@ -27,12 +27,7 @@ namespace MyLibrary
 		{
 			goObj.transform.parent			= goParent.transform;
 			goObj.transform.localScale		= v3Scale;
-			goObj.transform.localPosition	= v3Pos;
-
-			if( strAnchor == "Top" )
-			{
-				goObj.transform.localPosition = new Vector3( v3Pos.x, v3Pos.y + MyNgui.Scalable.fScalableDiffPos, v3Pos.z );
-			}
+			goObj.transform.localPosition	= ( strAnchor == "Top" ) ? new Vector3( v3Pos.x, v3Pos.y + MyNgui.Scalable.fScalableDiffPos, v3Pos.z ) : v3Pos;
 		}
 
 		// プレハブのローカルのスケールと位置のまま親の下に付ける

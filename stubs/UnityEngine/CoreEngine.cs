@@ -196,13 +196,19 @@ namespace UnityEngine
 			foreach (Transform t in go.transform.children.ToArray()) Propagate(t.go, active, false);
 		}
 
+		// A field Unity's serializer keeps: public or [SerializeField], and not [NonSerialized].
+		static bool Serialized(FieldInfo f)
+		{
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), true);
+		}
+
 		// As Unity's serializer does for a new script: its serialized strings and arrays are never null.
 		internal static void SerializeDefaults(MonoBehaviour mb)
 		{
 			for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.IsDefined(typeof(NonSerializedAttribute), true) || f.GetValue(mb) != null) continue;
+					if (!Serialized(f) || f.GetValue(mb) != null) continue;
 					if (f.FieldType == typeof(string)) f.SetValue(mb, "");
 					else if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) f.SetValue(mb, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 				}
@@ -222,8 +228,7 @@ namespace UnityEngine
 						bool isGo = f.FieldType == typeof(GameObject);
 						bool isComp = typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract;
 						if (!isGo && !isComp) continue;
-						if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
-						if (f.IsDefined(typeof(NonSerializedAttribute), true) || f.IsDefined(typeof(HideInInspector), true)) continue;
+						if (!Serialized(f) || f.IsDefined(typeof(HideInInspector), true)) continue;
 						if ((f.GetValue(mb) as Object) != null || filling.Contains(f.FieldType)) continue;
 						GameObject child = mb.transform.Find(f.Name).gameObject;
 						f.SetValue(mb, isGo ? (object)child : child.GetComponent(f.FieldType));
