@@ -51,7 +51,7 @@ public class AppMng : MonoBehaviour
 	public void callLineResult()
 	{
 		// The level-up result is closed before paying and opening the share page, whether or not a
-		// reward is given.
+		// reward is given; then the next chapter starts.
 		gcGame.closeLvUpResult();
 		// Pays once per level: the stored level is set to the current one, so a repeat share at
 		// the same level adds nothing.
@@ -61,6 +61,7 @@ public class AppMng : MonoBehaviour
 			gcGame.updateMoneytext ();
 		}
 		Application.OpenURL(AndroidLineUrl);//Andoroid用URL
+		gcGame.StartCoroutine ("startChapter");
 	}
 	///<summary>//ツイッターのシェアで帰ってきた際のメソッド</summary>
 	public void callTwitterResult(){

@@ -1787,6 +1787,11 @@ public	void	nextScene()
 									goItemUseBg.SetActive(false);
 								}
 						}
+						// The level's story ball is set out once half of its exp is reached.
+						else if ( iNeedExpGetStory <= gcPP.iNowExp && gcPP.iNowlv <= 11 && ! gcPP.getPPGetStoryBall( gcPP.iNowlv, gcPP.getGameLaps() ) && ! gcPP.getPPScreenStoryBallNow() )
+						{
+								screenStryBall();
+						}
 				}
 
 	}

@@ -87,16 +87,34 @@ public class RoomTests
 	public void ShareRewardsPayOncePerLevelAndTheChapterFollows()
 	{
 		startRoom( "Food=5 Exp=68 NowStep=3" );
-		Scene.Run( strFood, "wait 7", "send Manager callLineResult", "send Manager callLineResult" );
+		Scene.Run( strFood, "wait 7", "send Manager callLineResult", "wait 2" );
 		Assert.Equal( 300, PlayerPrefs.GetInt( "Money" ) );
 		Assert.Equal( 2, PlayerPrefs.GetInt( "LineLv" ) );
 		Assert.Equal( "line://msg/text/", Application.lastOpenURL );
+		Assert.Equal( "『第2章』", Scene.Label( "UI Root/Panel5/TalkTitle(Clone)/TalkTitleLabel" ) );
+		Scene.Run( "wait 4", "send Manager skipTalk", "wait 5", "send Manager callLineResult" );
+		Assert.NotNull( find( "UI Root/Panel3/Footer(Clone)" ) );
+		Assert.Equal( 300, PlayerPrefs.GetInt( "Money" ) );
 		int iShares = SocialConnectorManager.Instance.listShares.Count;
 		Scene.Run( "send Manager callTwitterResult", "wait 2" );
 		Assert.Equal( 104, PlayerPrefs.GetInt( "Food" ) );
 		Assert.Equal( 2, PlayerPrefs.GetInt( "TwitterLv" ) );
 		Assert.Equal( iShares + 1, SocialConnectorManager.Instance.listShares.Count );
 		Assert.Equal( "『第2章』", Scene.Label( "UI Root/Panel5/TalkTitle(Clone)/TalkTitleLabel" ) );
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void HalfTheLevelsExpSetsOutTheStoryBallUntilItIsCollected()
+	{
+		// 34 + 2 exp of 70 is past half, and the events of this exp are done
+		startRoom( "Food=5 Exp=34 NowStep=2" );
+		Scene.Run( strFood, "wait 1.5" );
+		Scene.Run( "tap UI Root/Panel2/StoryBall(Clone)" );
+		Assert.Equal( "text 1", Scene.Label( "UI Root/Panel4/StoryLv01(Clone)/TextBox/Text" ) );
+		Scene.Run( "tap UI Root/Panel4/StoryLv01(Clone)/Close", strFood, "wait 1.5" );
+		Assert.Equal( 38, PlayerPrefs.GetInt( "Exp" ) );
+		Assert.Null( find( "UI Root/Panel2/StoryBall(Clone)" ) );
 		Scene.NoErrors();
 	}
 
