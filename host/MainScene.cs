@@ -14,6 +14,9 @@ public static class MainScene
 		Transform trRoot = goUIRoot.transform;
 		trRoot.localScale = Vector3.one * ( 2f / 720f );	// NGUI's UI Root: 720 pixels are 2 world units
 		trRoot.Find( "Panel3/BtnTwitterBoost" ).gameObject.tag = "SocialBtn";
+		button( trRoot.Find( "Panel3" ).gameObject, "BtnTwitterBoost", "popupSocial" );
+		button( trRoot.Find( "Panel3" ).gameObject, "Btn_NextRoom", "nextScene" );
+		button( trRoot.Find( "Panel3" ).gameObject, "Btn_FirstRoom", "firstScene" );
 		wall( trRoot, "WallTop", new Vector3( 0f, 400f, 0f ), new Vector3( 2000f, 10f, 10f ) );
 		wall( trRoot, "WallDown", new Vector3( 0f, -400f, 0f ), new Vector3( 2000f, 10f, 10f ) );
 		wall( trRoot, "WallLeft", new Vector3( -300f, 0f, 0f ), new Vector3( 10f, 2000f, 10f ) );
@@ -21,6 +24,7 @@ public static class MainScene
 		new GameObject( "CharaVoice" );
 		trRoot.Find( "NextTime" ).GetComponent<UILabel>();
 		trRoot.Find( "Panel1/UnderCollider" ).GetComponent<BtnMng>().strFuncName = "OnText";	// talks: a tap on the screen brings the hidden text box back
+		trRoot.Find( "Panel1/UnderCollider" ).GetComponent<BoxCollider>().enabled = false;	// on only while hideText has hidden the text box
 
 		GameObject goWebView = new GameObject( "WebViewManager" );
 		goWebView.SetActive( false );
@@ -144,7 +148,13 @@ public static class MainScene
 				goTwn.SetActive( false );
 				EventDelegate.Set( goTwn.AddComponent<TweenPosition>().onFinished, goTwn.AddComponent<FoodEffectDestroy>().destroyThis );
 				go.transform.Find( "PopUPText" ).gameObject.tag = "LvUpText";
+				button( go, "Item", "openPopUp", "Item" );
+				button( go, "Gallery", "openPopUp", "GalleryIndex" );
+				button( go, "Setting", "openPopUp", "Setting" );
+				button( go, "wallAd", "wallOpen", "1" );
 			} },
+			{ "Game/Header", go => { button( go, "Help", "openPopUp", "Help" ); button( go, "Review", "openPopUp", "Review" ); } },
+			{ "Game/LvUpResult", go => { button( go, "Line", "callLineResult" ); button( go, "Twitter", "callTwitterResult" ); } },
 			{ "Game/Chara/Chara11_2", chara },
 			{ "Game/LvUpBeforeWhiteFade", go => {
 				go.AddComponent<UISprite>().alpha = 0f;
@@ -155,6 +165,18 @@ public static class MainScene
 			} },
 			{ "Common/Rectangle", go => go.AddComponent<SaveScene>().enabled = false },
 			// gallery
+			{ "Game/PopUpBgGallery", go => go.tag = "BgBlack" },	// the gallery index's close removes it by this tag
+			{ "Game/Gallery/GalleryIndex", go => {
+				button( go, "Diary", "createPopUp", "Gallery" );
+				button( go, "Story", "createPopUp", "GalleryStory" );
+				button( go, "Ending", "createPopUp", "GalleryEDIndex" );
+				button( go, "Close", "ctrlPopUpGalleryIndex" );
+			} },
+			{ "Game/Gallery/Gallery", go => {
+				button( go, "Left", "setGalleryPageMove", "0" );
+				button( go, "Right", "setGalleryPageMove", "1" );
+				button( go, "Close", "closePopUp", "Gallery" );
+			} },
 			{ "Game/Gallery/GalleryP1", go => galleryPage( go, 1, 4 ) },
 			{ "Game/Gallery/GalleryP2", go => galleryPage( go, 5, 8 ) },
 			{ "Game/Gallery/GalleryP3", go => galleryPage( go, 9, 11 ) },
@@ -188,6 +210,7 @@ public static class MainScene
 				gm.goBtn01 = button( go, "Btn01", "ctrlPopUpEDStory", "1" ).gameObject;
 				gm.goBtn02 = button( go, "Btn02", "ctrlPopUpEDStory", "2" ).gameObject;
 				gm.goBtn03 = button( go, "Btn03", "ctrlPopUpEDStory", "3" ).gameObject;
+				button( go, "Close", "closePopUp", "GalleryEDIndex" );
 			} },
 			{ "Game/StoryBall", go => button( go, null, "getStoryBall" ) },
 			{ "Game/Story/StoryLv01", go => {
@@ -210,6 +233,7 @@ public static class MainScene
 			{ "Common/TextBg", go => {
 				button( go, "NextBtn", "skipText" );
 				button( go, "LogBtn", "showLog" );
+				button( go, "HideBtn", "hideText" );
 				go.transform.Find( "EndMark" ).gameObject.AddComponent<EndMark>();
 			} },
 			{ "Common/Log", go => {
@@ -219,6 +243,7 @@ public static class MainScene
 					bm.transform.Find( "Voice" ).gameObject.SetActive( false );
 					bm.gameObject.SetActive( false );
 				}
+				button( go, "Close", "closeLog" );
 			} },
 			{ "Game/Bg/Sister", go => button( go, null, "tapSister" ) },
 			// endings (a pressed choice lets the other button fade out)
@@ -240,12 +265,36 @@ public static class MainScene
 				BtnMng bm = button( go, "next", "setHelpNext", "1" );
 				bm.BtnTarget = EnumBtnTarget.Other;
 				bm.strTOName = "Panel4";
+				button( go, "Close", "closePopUp", "Help" );
 			} },
-			{ "Game/Shop", go => go.transform.Find( "BuyNumTxt" ).gameObject.AddComponent<UILabel>().text = "1" },
-			{ "Game/Setting", go => go.transform.Find( "StaffContents" ).gameObject.SetActive( false ) },
+			{ "Game/Shop", go => {
+				go.transform.Find( "BuyNumTxt" ).gameObject.AddComponent<UILabel>().text = "1";
+				BtnMng bm = button( go, "Buy", "buyItem" );
+				bm.BtnTarget = EnumBtnTarget.Other;
+				bm.strTOName = "Panel4";
+				button( go, "Use", "setItemUse", "1" );
+				button( go, "Cancel", "closePopUp", "Item" );
+			} },
+			{ "Game/Setting", go => {
+				button( go, "SettingContents/SoundOnOff", "setAudio" );
+				button( go, "SettingContents/Staff", "openGameStaff" );
+				button( go, "StaffContents/Back", "closeGameStaff" );
+				button( go, "Close", "closePopUp", "Setting" );
+				go.transform.Find( "StaffContents" ).gameObject.SetActive( false );
+			} },
+			{ "Game/PopUpReviewBefore", go => { button( go, "Review", "callReview" ); button( go, "Close", "closePopUp", "Review" ); } },
+			{ "Game/ReviewCompPopUp", go => button( go, "Close", "closePopUpReviewComp" ) },
+			{ "Game/CMBall", go => button( go, null, "getCMBall" ) },
+			{ "Game/CMPopUp", go => { button( go, "Play", "showVideoCM" ); button( go, "Close", "closePopUpCMBall" ); } },
+			{ "Game/CMCompPopUp", go => button( go, "Close", "closePopUpCMComp" ) },
 			{ "Game/ItemUseBg", go => go.tag = "BonusBG" },
 			// social
-			{ "Game/PopUpSocial", go => go.AddComponent<PopUpSocial>() },
+			{ "Game/PopUpSocial", go => {
+				go.AddComponent<PopUpSocial>();
+				button( go, "Twitter", "callTwitterSocial" );
+				button( go, "Line", "callLineSocial" );
+				button( go, "Close", "closeThisObj" ).BtnTarget = EnumBtnTarget.Parrent;
+			} },
 		};
 		// talks: the story popups after level 1 show the serif table through their own TextChange
 		for( int i = 2; i <= 11; i++ ) table.Add( "Game/Story/StoryLv" + i.ToString( "00" ), go => {

@@ -8,13 +8,13 @@ public static class Host
 {
 	public const float fStep = 0.02f;
 
-	/// <summary>Registers MainScene, loads it and runs its first frame.</summary>
+	/// <summary>Registers MainScene, loads it and runs the first frames, until the scripts made at launch have had their Start.</summary>
 	public static void Start()
 	{
 		Engine.RegisterScene( "MainScene", MainScene.Build );
 		Engine.prefabs = MainScene.Prefabs();
 		Engine.LoadScene( "MainScene" );
-		Engine.Step( fStep );
+		do Engine.Step( fStep ); while( Engine.StartsPending() );
 	}
 
 	/// <summary>Runs one command line; returns false on quit.</summary>
@@ -38,6 +38,7 @@ public static class Host
 			string strPath = strLine.Trim().Substring( 4 ).Trim();
 			GameObject goBtn = GameObject.Find( strPath );
 			if( goBtn == null ) { Console.WriteLine( "no object " + strPath ); break; }
+			if( goBtn.GetComponents<BoxCollider>().Any( bc => !bc.enabled ) ) { Console.WriteLine( "collider off " + strPath ); break; }	// NGUI clicks no object whose collider is off
 			goBtn.SendMessage( "OnClick", SendMessageOptions.DontRequireReceiver );
 			Engine.Step( fStep );
 			break;

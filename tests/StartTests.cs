@@ -53,6 +53,23 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TapsAloneFeedOpenPopupsAndSwitchRoomsButALockedButtonDoesNothing()
+	{
+		Scene.StartWith( ( "Opening", 1 ), ( "Help", 1 ), ( "Help2", 1 ), ( "Help3", 1 ), ( "Exp", 1 ), ( "Food", 3 ) );
+		// straight after launch: the scripts made at launch have started
+		Scene.Run( "tap UI Root/Panel3/Footer(Clone)/Food", "wait 1.5" );
+		Assert.Equal( 3, PlayerPrefs.GetInt( "Exp" ) );
+		Scene.Run( "tap UI Root/Panel3/Footer(Clone)/Gallery", "wait 1", "tap UI Root/Panel4/GalleryIndex(Clone)/Diary", "tap UI Root/Panel4/GalleryP1(Clone)/Detail2" );
+		Assert.NotNull( GameObject.Find( "UI Root/Panel4/Gallery(Clone)" ) );
+		Assert.Null( GameObject.Find( "UI Root/Panel4/GalleryDetailBg(Clone)" ) );
+		Scene.Run( "tap UI Root/Panel4/Gallery(Clone)/Close", "tap UI Root/Panel4/GalleryIndex(Clone)/Close", "tap UI Root/Panel3/Btn_NextRoom", "wait 2" );
+		Assert.Null( GameObject.Find( "UI Root/Panel4/PopUpBgGallery(Clone)" ) );
+		Assert.NotNull( GameObject.Find( "UI Root/Panel1/BgSecond(Clone)" ) );
+		Assert.Null( GameObject.Find( "UI Root/Panel2/Chara1(Clone)" ) );
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void DebugButtonsChangeTheSaveAndReloadTheScene()
 	{
 		Environment.SetEnvironmentVariable( "GAME_DEBUG", "1" );

@@ -89,6 +89,9 @@ namespace UnityEngine
 			Time.frameCount = 0;
 		}
 
+		/// <summary>Whether a script that runs has not had its Start yet.</summary>
+		public static bool StartsPending() { return behaviours.Exists(mb => Runs(mb) && !mb.started); }
+
 		public static List<GameObject> Roots() { return objects.FindAll(go => go.transform.parent == null && go.activeSelf); }
 
 		static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabledField && mb.go.activeInHierarchy; }
