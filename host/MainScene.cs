@@ -193,6 +193,7 @@ public static class MainScene
 			{ "Game/Story/StoryLv01", go => {
 				go.AddComponent<StoryLv01_01>();
 				button( go, "Next", "nextStory" ).BtnTarget = EnumBtnTarget.Parrent;
+				effectNext( go );
 				button( go, "Close", "closeStoryItemPopUp", "Story" );
 			} },
 			// food room
@@ -221,6 +222,35 @@ public static class MainScene
 				}
 			} },
 			{ "Game/Bg/Sister", go => button( go, null, "tapSister" ) },
+			{ "Game/ADV/Bg/Bg_1", go => {	// the code names no prefab for these effects: here on the first talk background of every chapter
+				GameObject goFog = go.transform.Find( "Fog" ).gameObject;
+				goFog.AddComponent<TweenPosition>();
+				goFog.AddComponent<FogManager>();
+				GameObject goSmog = go.transform.Find( "Smog" ).gameObject;
+				goSmog.AddComponent<TweenPosition>();
+				goSmog.AddComponent<SmogScroll>();
+				GameObject goLight = go.transform.Find( "Light" ).gameObject;
+				goLight.AddComponent<UISprite>();
+				goLight.AddComponent<TweenAlpha>().from = 0f;
+				goLight.AddComponent<LightChange>();
+				GameObject goFire = go.transform.Find( "Fire" ).gameObject;
+				goFire.AddComponent<UISprite>();
+				TweenAlpha twaFire = goFire.AddComponent<TweenAlpha>();
+				twaFire.from = 0f;
+				EventDelegate.Set( twaFire.onFinished, goFire.AddComponent<FireChange>().endTwa );
+				GameObject goKitsune = go.transform.Find( "Kitsune" ).gameObject;	// the fox's face
+				goKitsune.AddComponent<UISprite>();
+				UISpriteAnimation uisa = goKitsune.AddComponent<UISpriteAnimation>();
+				uisa.loop = false;	// KitsuneAnimCtrl plays it again every 1-5 s
+				goKitsune.placeholder = false;	// its animation is set below, not left to a blank placeholder
+				typeof( KitsuneAnimCtrl ).GetField( "uisaObj", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( goKitsune.AddComponent<KitsuneAnimCtrl>(), uisa );
+				goKitsune.placeholder = true;
+			} },
+			{ "Game/ADV/Bg/Bg_5", go => {	// the route choice's background
+				GameObject goLeaf = go.transform.Find( "Leaf" ).gameObject;
+				goLeaf.AddComponent<UISprite>();
+				goLeaf.AddComponent<LeafChange>();
+			} },
 			// endings (a pressed choice lets the other button fade out)
 			{ "Game/ADV/UseSelect", go => {
 				button( go, "BtnUse", "pushSelect", "1" ).GetComponent<BoxCollider>().enabled = false;	// the true-end route opens once endings 1 and 2 are done
@@ -232,9 +262,6 @@ public static class MainScene
 			{ "Game/Ending/UseDetaSelect", go => { button( go, "BtnBack", "pushDetaSelect", "1" ); button( go, "BtnAllClear", "resetConfirm" ); } },
 			{ "Game/Ending/ResetConfirm", go => { button( go, "Yes", "pushDetaSelect", "0" ); button( go, "No", "closeResetConfirm" ); } },
 			{ "Game/ResetWindow", go => { button( go, "Yes", "execResetGameData" ); button( go, "No", "closeResetGameData" ); } },
-			{ "Game/Ending/StoryED1", go => storyED<StoryED1>( go ) },
-			{ "Game/Ending/StoryED2", go => storyED<StoryED2>( go ) },
-			{ "Game/Ending/StoryED3", go => storyED<StoryED3>( go ) },
 			// popups
 			{ "Game/Help", go => {
 				BtnMng bm = button( go, "next", "setHelpNext", "1" );
@@ -251,6 +278,7 @@ public static class MainScene
 		for( int i = 2; i <= 11; i++ ) table.Add( "Game/Story/StoryLv" + i.ToString( "00" ), go => {
 			go.AddComponent<TextChange>();
 			button( go, "Next", "clickText" ).BtnTarget = EnumBtnTarget.Parrent;
+			effectNext( go );
 			button( go, "Close", "closeStoryItemPopUp", "Story" );
 		} );
 		for( int i = 1; i <= 12; i++ ) table.Add( "Game/Chara/Chara" + i, chara );
@@ -279,10 +307,13 @@ public static class MainScene
 		return bm;
 	}
 
-	/// <summary>An ending scene: its script on the prefab, Next sending nextText to it.</summary>
-	static void storyED<T>( GameObject go ) where T : StoryED
+	/// <summary>A story popup's Next button blinks: EffectNextObj turns the button's own sprite on and off.</summary>
+	static void effectNext( GameObject go )
 	{
-		go.AddComponent<T>();
-		button( go, "Next", "nextText" ).BtnTarget = EnumBtnTarget.Parrent;
+		GameObject goNext = go.transform.Find( "Next" ).gameObject;
+		UISprite uisNext = goNext.GetComponent<UISprite>();
+		goNext.placeholder = false;	// its sprite is set here, not left to a blank placeholder
+		goNext.AddComponent<EffectNextObj>().uisObj = uisNext;
+		goNext.placeholder = true;
 	}
 }

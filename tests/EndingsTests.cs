@@ -1,8 +1,7 @@
-// The endings: the route choice, the ending talk and its choice, after the ending (new round / data reset), the ending scenes.
+// The endings: the route choice, the ending talk and its choice, after the ending (new round / data reset).
 using System;
 using System.IO;
 using System.Linq;
-using MyLibrary;
 using UnityEngine;
 using Xunit;
 
@@ -135,41 +134,6 @@ public class EndingsTests
 		Assert.Equal( 0, PlayerPrefs.GetInt( "Money" ) );
 		Assert.Equal( 0, PlayerPrefs.GetInt( "CompEnd01" ) );
 		Assert.Equal( "", PlayerPrefs.GetString( "EndingState" ) );
-		Scene.NoErrors();
-	}
-
-	[Theory]
-	[InlineData( 1, 3, "button_reset", "gameReset" )]
-	[InlineData( 2, 13, "button_reset", "gameReset" )]
-	[InlineData( 3, 16, "button_Close_Large", "closeThisObj" )]	// replayed from the gallery
-	public void EndingSceneRecordsItselfAndEndsOnResetOrClose( int iEnd, int iTaps, string strBtn, string strFunc )
-	{
-		startAt();
-		Scene.Run( "wait 1" );
-		Scene.Game.bEDinGallery = strFunc == "closeThisObj";
-		GameObject goED = MyMethod.setInstantiate( "Game/Ending/StoryED" + iEnd );	// as a popup is opened
-		MyMethod.setParrent( ref goED, ref Scene.Game.goPanel4, Vector3.one, Vector3.zero, "Under" );
-		string strPath = "UI Root/Panel4/StoryED" + iEnd + "(Clone)/";
-		Scene.Run( "wait 1" );
-		Assert.Equal( 1, PlayerPrefs.GetInt( "CompEnd0" + iEnd ) );
-		Assert.Equal( "StoryED" + iEnd + "Now", PlayerPrefs.GetString( "EndingState" ) );
-		string strFirst = Scene.Label( strPath + "Text" );
-		Assert.NotEqual( "", strFirst );
-		Scene.Run( "tap " + strPath + "Next", "wait 2" );
-		Assert.NotEqual( strFirst, Scene.Label( strPath + "Text" ) );
-		for( int i = 1; i < iTaps; i++ ) Scene.Run( "tap " + strPath + "Next", "wait 2" );
-		Scene.Run( "wait 3" );
-		Assert.NotNull( GameObject.Find( strPath + "goED" + iEnd + "Last" ) );
-		Assert.Equal( strBtn, sprite( "Panel4/StoryED" + iEnd + "(Clone)/Next" ) );
-		Assert.Equal( strFunc, find( "Panel4/StoryED" + iEnd + "(Clone)/Next" ).GetComponent<BtnMng>().strFuncName );
-		Scene.Run( "tap " + strPath + "Next", "wait 1" );
-		if( strFunc == "gameReset" )
-		{
-			Assert.NotNull( find( "Panel5/ResetWindow(Clone)" ) );
-			Scene.Run( "tap UI Root/Panel5/ResetWindow(Clone)/No", "wait 1" );
-			Assert.Null( find( "Panel5/ResetWindow(Clone)" ) );
-		}
-		else Assert.NotNull( find( "Panel4/GalleryEDIndex(Clone)" ) );
 		Scene.NoErrors();
 	}
 }

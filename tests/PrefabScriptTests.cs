@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MyLibrary;
 using UnityEngine;
 using Xunit;
 
@@ -31,16 +32,17 @@ public class PrefabScriptTests
 
 	static GameObject placeholder( string strName ) { return new GameObject( strName ) { placeholder = true }; }
 
+	/// <summary>A child of a prefab as the game creates it (a talk background, a story popup).</summary>
+	static GameObject prefab( string strPath, string strChild ) { return MyMethod.setInstantiate( strPath ).transform.Find( strChild ).gameObject; }
+
 	[Fact]
 	public void FogSmogAndLeavesDriftAndSway()
 	{
 		Scene.Start();
-		GameObject goFog = placeholder( "Fog" );
-		goFog.AddComponent<FogManager>();
-		GameObject goSmog = placeholder( "Smog" );
-		goSmog.AddComponent<SmogScroll>();
-		GameObject goLeaf = placeholder( "Leaf" );
-		goLeaf.AddComponent<LeafChange>();
+		Transform trBg = MyMethod.setInstantiate( "Game/ADV/Bg/Bg_1" ).transform;
+		GameObject goFog = trBg.Find( "Fog" ).gameObject;
+		GameObject goSmog = trBg.Find( "Smog" ).gameObject;
+		GameObject goLeaf = prefab( "Game/ADV/Bg/Bg_5", "Leaf" );
 		Engine.Step( Host.fStep );
 		TweenPosition twpFog = goFog.GetComponent<TweenPosition>();
 		Assert.Equal( 560f, twpFog.to.x );
@@ -68,35 +70,20 @@ public class PrefabScriptTests
 	public void FireHoldsThenFadesAndLightRestartsAfterTwiceItsTween()
 	{
 		Scene.Start();
-		GameObject goFire = placeholder( "Fire" );
-		UISprite uisFire = goFire.AddComponent<UISprite>();
-		uisFire.alpha = 0f;
-		TweenAlpha twaFire = goFire.AddComponent<TweenAlpha>();
-		twaFire.from = 0f;
-		twaFire.duration = 0.5f;
-		EventDelegate.Set( twaFire.onFinished, goFire.AddComponent<FireChange>().endTwa );
-		// the fire fades in by 0.5 s, holds 3 s, fades out over 0.5 s, then fades in again
-		Engine.Run( 3.4f );
-		Assert.Equal( 1f, uisFire.alpha );
-		Engine.Run( 0.4f );
-		Assert.InRange( uisFire.alpha, 0.1f, 0.9f );
-		Engine.Run( 0.4f );
-		Assert.InRange( uisFire.alpha, 0.1f, 0.9f );
-		Assert.True( twaFire.enabled );
-		Engine.Run( 0.4f );
-		Assert.Equal( 1f, uisFire.alpha );
-
-		GameObject goLight = placeholder( "Light" );
-		UISprite uisLight = goLight.AddComponent<UISprite>();
-		TweenAlpha twaLight = goLight.AddComponent<TweenAlpha>();
-		twaLight.from = 0f;
-		goLight.AddComponent<LightChange>();
-		Engine.Step( Host.fStep );
-		float fStart = Time.time, fLight = twaLight.duration;
+		Transform trBg = MyMethod.setInstantiate( "Game/ADV/Bg/Bg_1" ).transform;
+		UISprite uisFire = trBg.Find( "Fire" ).GetComponent<UISprite>(), uisLight = trBg.Find( "Light" ).GetComponent<UISprite>();
+		TweenAlpha twaLight = uisLight.GetComponent<TweenAlpha>();
+		List<(float t, string s)>[] arrList = track( 7f, () => uisFire.alpha == 1f ? "1" : "-", () => uisLight.alpha == 1f ? twaLight.duration.ToString() : "-" );
+		List<(float t, string s)> listFire = arrList[0], listLight = arrList[1];
+		// the fire fades in over 1 s, holds 3 s, then fades out over 1 s and at once in again
+		Assert.Equal( new[] { "-", "1", "-", "1" }, listFire.GetRange( 0, 4 ).ConvertAll( c => c.s ) );
+		Assert.InRange( listFire[1].t - listFire[0].t, 0.97f, 1.03f );
+		Assert.InRange( listFire[2].t - listFire[1].t, 2.99f, 3.03f );
+		Assert.InRange( listFire[3].t - listFire[2].t, 1.97f, 2.03f );
+		// the light fades in over its tween (0.1-2 s) and starts again after twice that
+		float fLight = float.Parse( listLight[1].s );
 		Assert.InRange( fLight, 0.1f, 2f );
-		float fLast = uisLight.alpha;
-		while( uisLight.alpha >= fLast ) { fLast = uisLight.alpha; Engine.Step( Host.fStep ); }
-		Assert.InRange( Time.time - fStart, fLight * 2f - 0.03f, fLight * 2f + 0.05f );
+		Assert.InRange( listLight[2].t - listLight[0].t, fLight * 2f - 0.03f, fLight * 2f + 0.05f );
 		Scene.NoErrors();
 	}
 
@@ -111,18 +98,13 @@ public class PrefabScriptTests
 		goSub.AddComponent<MabatakiSub>();
 		GameObject goMark = placeholder( "EndMark" );
 		goMark.AddComponent<EndMark>();
-		GameObject goNext = placeholder( "Next" );
-		goNext.AddComponent<EffectNextObj>();
-		GameObject goFace = placeholder( "Face" );
-		UISpriteAnimation uisa = goFace.AddComponent<KitsuneAnimCtrl>().transform.Find( "uisaObj" ).GetComponent<UISpriteAnimation>();
-		uisa.atlasSprites = new List<string> { "face1", "face2", "face3" };
-		uisa.namePrefix = "face";
-		uisa.framesPerSecond = 10;
-		uisa.loop = false;
+		GameObject goNext = prefab( "Game/Story/StoryLv01", "Next" );
+		UISpriteAnimation uisa = prefab( "Game/ADV/Bg/Bg_1", "Kitsune" ).GetComponent<UISpriteAnimation>();
+		uisa.atlasSprites = new List<string> { "face1", "face2", "face3" };	// the atlas is not here
 		GameObject goLid = goMain.transform.Find( "Mabuta" ).gameObject;
 		GameObject goSubLid = goSub.transform.Find( "Mabuta" ).gameObject;
 		UISprite uisMark = goMark.GetComponent<UISprite>();
-		UISprite uisNext = goNext.transform.Find( "uisObj" ).GetComponent<UISprite>();
+		UISprite uisNext = goNext.GetComponent<UISprite>();
 		UISprite uisFace = uisa.GetComponent<UISprite>();
 
 		List<(float t, string s)>[] arrList = track( 12f,
