@@ -13,18 +13,19 @@ public static class MainScene
 		GameObject goUIRoot = new GameObject( "UI Root" ) { placeholder = true };
 		Transform trRoot = goUIRoot.transform;
 		trRoot.localScale = Vector3.one * ( 2f / 720f );	// NGUI's UI Root: 720 pixels are 2 world units
-		trRoot.Find( "Panel3/BtnTwitterBoost" ).gameObject.tag = "SocialBtn";
-		button( trRoot.Find( "Panel3" ).gameObject, "BtnTwitterBoost", "popupSocial" );
-		button( trRoot.Find( "Panel3" ).gameObject, "Btn_NextRoom", "nextScene" );
-		button( trRoot.Find( "Panel3" ).gameObject, "Btn_FirstRoom", "firstScene" );
+		GameObject goPanel3 = trRoot.Find( "Panel3" ).gameObject;
+		button( goPanel3, "BtnTwitterBoost", "popupSocial" ).gameObject.tag = "SocialBtn";
+		button( goPanel3, "Btn_NextRoom", "nextScene" );
+		button( goPanel3, "Btn_FirstRoom", "firstScene" );
 		wall( trRoot, "WallTop", new Vector3( 0f, 400f, 0f ), new Vector3( 2000f, 10f, 10f ) );
 		wall( trRoot, "WallDown", new Vector3( 0f, -400f, 0f ), new Vector3( 2000f, 10f, 10f ) );
 		wall( trRoot, "WallLeft", new Vector3( -300f, 0f, 0f ), new Vector3( 10f, 2000f, 10f ) );
 		wall( trRoot, "WallRight", new Vector3( 300f, 0f, 0f ), new Vector3( 10f, 2000f, 10f ) );
 		new GameObject( "CharaVoice" );
 		trRoot.Find( "NextTime" ).GetComponent<UILabel>();
-		trRoot.Find( "Panel1/UnderCollider" ).GetComponent<BtnMng>().strFuncName = "OnText";	// talks: a tap on the screen brings the hidden text box back
-		trRoot.Find( "Panel1/UnderCollider" ).GetComponent<BoxCollider>().enabled = false;	// on only while hideText has hidden the text box
+		Transform trUnder = trRoot.Find( "Panel1/UnderCollider" );
+		trUnder.GetComponent<BtnMng>().strFuncName = "OnText";	// talks: a tap on the screen brings the hidden text box back
+		trUnder.GetComponent<BoxCollider>().enabled = false;	// on only while hideText has hidden the text box
 
 		GameObject goWebView = new GameObject( "WebViewManager" );
 		goWebView.SetActive( false );
@@ -185,9 +186,7 @@ public static class MainScene
 				button( go, "Close", "closeGalleryDetail" );
 			} },
 			{ "Game/Gallery/GalleryStory", go => {
-				go.placeholder = false;	// its references are set below, not left to blank placeholders
-				GallaryStory gs = go.AddComponent<GallaryStory>();
-				go.placeholder = true;
+				GallaryStory gs = script<GallaryStory>( go );
 				gs.goPage01 = go.transform.Find( "Page01" ).gameObject;
 				gs.goLeftBtn = go.transform.Find( "Left" ).gameObject;
 				gs.uisLeftBtn = gs.goLeftBtn.GetComponent<UISprite>();
@@ -204,9 +203,7 @@ public static class MainScene
 				button( go, "Close", "closePopUp", "GalleryStory" );
 			} },
 			{ "Game/Gallery/GalleryEDIndex", go => {
-				go.placeholder = false;
-				GalleryEDIndexMng gm = go.AddComponent<GalleryEDIndexMng>();
-				go.placeholder = true;
+				GalleryEDIndexMng gm = script<GalleryEDIndexMng>( go );
 				gm.goBtn01 = button( go, "Btn01", "ctrlPopUpEDStory", "1" ).gameObject;
 				gm.goBtn02 = button( go, "Btn02", "ctrlPopUpEDStory", "2" ).gameObject;
 				gm.goBtn03 = button( go, "Btn03", "ctrlPopUpEDStory", "3" ).gameObject;
@@ -267,9 +264,7 @@ public static class MainScene
 				goKitsune.AddComponent<UISprite>();
 				UISpriteAnimation uisa = goKitsune.AddComponent<UISpriteAnimation>();
 				uisa.loop = false;	// KitsuneAnimCtrl plays it again every 1-5 s
-				goKitsune.placeholder = false;	// its animation is set below, not left to a blank placeholder
-				typeof( KitsuneAnimCtrl ).GetField( "uisaObj", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( goKitsune.AddComponent<KitsuneAnimCtrl>(), uisa );
-				goKitsune.placeholder = true;
+				typeof( KitsuneAnimCtrl ).GetField( "uisaObj", BindingFlags.Instance | BindingFlags.NonPublic ).SetValue( script<KitsuneAnimCtrl>( goKitsune ), uisa );
 			} },
 			{ "Game/ADV/Bg/Bg_5", go => {	// the route choice's background
 				GameObject goLeaf = go.transform.Find( "Leaf" ).gameObject;
@@ -361,8 +356,15 @@ public static class MainScene
 	{
 		GameObject goNext = go.transform.Find( "Next" ).gameObject;
 		UISprite uisNext = goNext.GetComponent<UISprite>();
-		goNext.placeholder = false;	// its sprite is set here, not left to a blank placeholder
-		goNext.AddComponent<EffectNextObj>().uisObj = uisNext;
-		goNext.placeholder = true;
+		script<EffectNextObj>( goNext ).uisObj = uisNext;
+	}
+
+	/// <summary>Adds a script whose references the entry sets itself: no blank placeholders are made for them.</summary>
+	static T script<T>( GameObject go ) where T : Component
+	{
+		go.placeholder = false;
+		T gc = go.AddComponent<T>();
+		go.placeholder = true;
+		return gc;
 	}
 }
