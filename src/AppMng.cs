@@ -60,7 +60,11 @@ public class AppMng : MonoBehaviour
 			gcPP.setLineLv(gcPP.iNowlv);
 			gcGame.updateMoneytext ();
 		}
+#if UNITY_IOS
+		Application.OpenURL(iOSLineUrl);//iOS用URL
+#else
 		Application.OpenURL(AndroidLineUrl);//Andoroid用URL
+#endif
 		gcGame.StartCoroutine ("startChapter");
 	}
 	///<summary>//ツイッターのシェアで帰ってきた際のメソッド</summary>

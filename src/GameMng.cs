@@ -2322,6 +2322,7 @@ public	void	openPopUp( string[] strArrArg )
 				break;
 
 				case "Gallery":
+				S_FBtn = S_Footer.S_Gallery; 
 						AdsManager.instance.ctrlShowInters( true, 9999f );
 				break;
 		

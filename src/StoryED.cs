@@ -30,7 +30,7 @@ public class StoryED : MonoBehaviour
 		getObj ();
 	}
 
-	private void Start(){
+	protected virtual void Start(){
 		// Hides the banner and icon ads while an ending is on screen.
 		AdsManager.instance.ctrlShowBanner (ShowTo.STORY,false);
 		AdsManager.instance.ctrlShowIcon (ShowTo.STORY,false);

@@ -17,8 +17,9 @@ public class StoryED1 : StoryED
 		"優しく、時に厳しく\nたくさんの愛情を注がれて\nこれからも成長していくでしょう",
 	};
 
-	private void Start ()
+	protected override void Start ()
 	{
+		base.Start ();
 		goImg.SetActive (true);
 		goED1Last.SetActive (false);
 		uilText.text = texts [0];

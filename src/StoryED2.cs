@@ -26,8 +26,9 @@ public class StoryED2 : StoryED
 		"おじいさんの目からは\nポツリ、ポツリと\n涙が流れ落ちていました。",
 	};
 
-	private void Start ()
+	protected override void Start ()
 	{
+		base.Start ();
 		twaWhite = goWhite.GetComponent<TweenAlpha> ();
 		firstScene ();
 		gcPP.setCompEnd02 ();

@@ -37,8 +37,9 @@ public class StoryED3 : StoryED
 	
 	};
 
-	private void Start ()
+	protected override void Start ()
 	{
+		base.Start ();
 		firstScene ();
 		gcPP.setCompEnd03 ();
 		gcPP.setPPEndingState ("StoryED3Now");

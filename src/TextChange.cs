@@ -919,7 +919,7 @@ public class TextChange : MonoBehaviour
 		}
 
 		// 鳴っているSEを止める
-		if (iTextIndex > 1 && sLoadText[iTextIndex - 1, 12] != string.Empty) {
+		if (iTextIndex > 0 && sLoadText[iTextIndex - 1, 12] != string.Empty) {
 			AudioManager.instance._SE_Stop(sLoadText[iTextIndex - 1, 12]);
 		}
 		// 新SE
@@ -928,7 +928,7 @@ public class TextChange : MonoBehaviour
 		}
 
 		// 鳴っているVOICEを止める
-		if (iTextIndex > 1 && sLoadText[iTextIndex - 1, 13] != string.Empty) {
+		if (iTextIndex > 0 && sLoadText[iTextIndex - 1, 13] != string.Empty) {
 			AudioManager.instance._VOICE_Stop("Sister/" + sLoadText[iTextIndex - 1, 13]);
 		}
 		// 新VOICE

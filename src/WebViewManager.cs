@@ -32,6 +32,10 @@ public class WebViewManager : MonoBehaviour {
 	/// _iMarginRight
 	/// </summary>
 	private int _iMarginRight = 100;
+	/// <summary>
+	/// _strShowURL
+	/// </summary>
+	private string _strShowURL;
 
 	/// <summary>
 	/// Inspectorで指定する浸水仙マージン
@@ -171,6 +175,7 @@ public class WebViewManager : MonoBehaviour {
 		_iMarginLeft = iMarginLeft;
 		_iMarginBottom = iMarginBottom;
 		_iMarginRight = iMarginRight;
+		_strShowURL = strLoadURL;
 
 		// WebViewの作成
 		_webView = GetComponent<UniWebView> ();
@@ -377,9 +382,8 @@ public class WebViewManager : MonoBehaviour {
 		
 		WWW www = new WWW( GetFileURL );
 		yield return StartCoroutine( ResponceCheckForTimeOutWWW (www, fConnectWaitTime ) );
-		// A timed-out request may still report no error, so the success branch can read an
-		// incomplete response.
-		if (www.error != null) {
+		// A request cut off by the timeout is a failure too.
+		if (!www.isDone || www.error != null) {
 			//error
 			if( bDebugLog ) {
 		  		Debug.Log ("WebView Connect Failed");
@@ -423,7 +427,7 @@ public class WebViewManager : MonoBehaviour {
 	/// <param name="isPause">If set to <c>true</c> is pause.</param>
 	void OnApplicationPause(bool isPause) {
 		// setHide destroys the view rather than just hiding it; the resume path rebuilds it
-		// through setShow.
+		// through setShow with the address and margins last shown.
 		if (isPause) {
 			// just hide for pausing our app.
 			// Hide() method will ensure the webview going back to the exactly position and size.
@@ -432,7 +436,7 @@ public class WebViewManager : MonoBehaviour {
 			// resume webview.
 			// show will display the webview again and fade in.
 			if( getWebViewShowFlg() ) {
-				setShow();
+				setShow(_strShowURL, _iMarginTop, _iMarginLeft, _iMarginBottom, _iMarginRight);
 			}
 		}
 	}

@@ -22,7 +22,7 @@ public class GalleryTests
 	{
 		openGalleryIndex();
 		PlayerPrefs.SetInt( "CharaGet_6", 1 );
-		Scene.Run( "send Manager createPopUp Gallery" );
+		Scene.Run( "send Manager openPopUp Gallery", "wait 1" );
 		Assert.Null( GameObject.Find( P4 + "GalleryIndex(Clone)" ) );
 		Assert.Equal( "1 / 3", Scene.Label( P4 + "Gallery(Clone)/PageNum" ) );
 		Assert.False( collider( P4 + "Gallery(Clone)/Left" ) );

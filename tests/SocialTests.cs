@@ -133,6 +133,12 @@ public class SocialTests
 		Scene.Run( "wait 0.1", "resume", "wait 0.5" );
 		wv = goWeb.GetComponent<UniWebView>();
 		Assert.True( wv.bShown );
+		// a page shown with its own address and margins comes back the same
+		WebViewManager.instance.setShow( "file:///tmp/page.html", 1, 2, 3, 4 );
+		Scene.Run( "pause", "resume", "wait 0.5" );
+		wv = goWeb.GetComponent<UniWebView>();
+		Assert.Equal( "file:///tmp/page.html", wv.url );
+		Assert.Equal( new[] { 1, 2, 3, 4 }, new[] { wv.insets.top, wv.insets.left, wv.insets.bottom, wv.insets.right } );
 
 		wv.ReceiveMessage( "https://127.0.0.1/info" );
 		Scene.Run( "wait 0.1" );
