@@ -3843,9 +3843,13 @@ public	void	resetWindowScreen()
 
 						// Reviewing happens only once. The raised food limit applies immediately,
 						// and JustReview shows the reward on the next launch.
+#if UNITY_IOS
+						Application.OpenURL( gcApp.iOSReviewUrl );
+#else
 						Application.OpenURL( gcApp.AndroidReviewUrl );
+#endif
 						gcPP.setJustReview( 1 );
-						ctrlPopUpReviewIndex( false );
+						closePopUp( new string[]{"Review"} );
 				}
 		}
 

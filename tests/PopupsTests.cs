@@ -101,7 +101,7 @@ public class PopupsTests
 		startInRoom();
 		Scene.Run( "send Manager openPopUp Review", "wait 1" );
 		Assert.NotNull( find( "Panel4/PopUpReviewBefore(Clone)" ) );
-		Scene.Run( "send Manager callReview", "send Manager closePopUp Review" );
+		Scene.Run( "tap UI Root/Panel4/PopUpReviewBefore(Clone)/Review", "wait 0.1" );
 		Assert.Equal( "market://details?id=game", Application.lastOpenURL );
 		Assert.Equal( 1, PlayerPrefs.GetInt( "Review" ) );
 		Assert.Equal( Scene.Game.iFoodMaxNumReview, Scene.Game.iFoodMaxNum );
