@@ -100,19 +100,19 @@ public class GallaryStory : MonoBehaviour
 		chkGalleryInfo();
 	
 		if(gcGm.iGallreyPageNo == 1){
-			uisLeftBtn.color = (Color32)new Color32(100,100,100,255);
+			uisLeftBtn.color = new Color32(100,100,100,255);
 			bcLeftBtn.enabled = false;
 		}
 		else{
-			uisLeftBtn.color = (Color32)new Color32(255,255,255,255);
+			uisLeftBtn.color = new Color32(255,255,255,255);
 			bcLeftBtn.enabled = true;
 		}
 		if(gcGm.iGallreyPageNo == 11){
-			uisRightBtn.color = (Color32)new Color32(100,100,100,255);
+			uisRightBtn.color = new Color32(100,100,100,255);
 			bcRightBtn.enabled = false;
 		}
 		else{
-			uisRightBtn.color = (Color32)new Color32(255,255,255,255);
+			uisRightBtn.color = new Color32(255,255,255,255);
 			bcRightBtn.enabled = true;
 		}
 	}

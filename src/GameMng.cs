@@ -927,7 +927,7 @@ public	void	nextScene()
 		{
 			goOPTap.GetComponent< AudioSource >().PlayOneShot( goOPTap.GetComponent< AudioSource >().clip );
 			twsOPTap.ResetToBeginning();
-			( twsOPTap as TweenScale).Play();
+			twsOPTap.Play();
 		startFadeInOut ();
 		StartCoroutine( "scOpNext",strArrArg[0]);
 		}
@@ -2133,7 +2133,7 @@ public	void	nextScene()
 		private	IEnumerator	scWhiteFade()
 		{
 		yield return new WaitForSeconds( 0.5f );
-				( goLvUpBeforeWhite.GetComponent< TweenAlpha >() as TweenAlpha).enabled = true;
+				goLvUpBeforeWhite.GetComponent< TweenAlpha >().enabled = true;
 
 		yield return new WaitForSeconds( 1.1f );
 
@@ -3697,7 +3697,7 @@ bEDinGallery = true;
 
 public	void	resetWindowScreen()
 {
-		((goPopUpEDStory.transform.FindChild ( "ResetConfirm" )).gameObject.GetComponent<TweenScale>() as TweenScale).enabled = true;
+		goPopUpEDStory.transform.FindChild ( "ResetConfirm" ).gameObject.GetComponent<TweenScale>().enabled = true;
 		StartCoroutine( "scResetgameData2" );
 }
 
@@ -3717,7 +3717,7 @@ public	void	resetWindowScreen()
 		{
 				yield return new WaitForSeconds( 0.5f );
 
-		((goPopUpEDStory.transform.FindChild ( "ResetConfirm" )).gameObject.GetComponent<TweenScale>() as TweenScale).enabled = false;
+		goPopUpEDStory.transform.FindChild ( "ResetConfirm" ).gameObject.GetComponent<TweenScale>().enabled = false;
 		S_Reset.goObj		= MyMethod.setInstantiate (strGameResPath + "ResetWindow");
 		MyMethod.setParrent ( ref S_Reset.goObj,ref goPanel5, Vector3.one, Vector3.zero ,"Under");
 		S_Reset.goObjNo	= S_Reset.goObj.transform.FindChild( "No" ).gameObject;

@@ -45,14 +45,14 @@ public class ItemShop : MonoBehaviour{
 			if( gcGame.bItemUseFlg == true ){
 				gcGame.S_ItemAndShop.bcUse.enabled = false;
 				
-				gcGame.S_ItemAndShop.uisUse.color = (Color32)new Color32(127,127,127,255);
+				gcGame.S_ItemAndShop.uisUse.color = new Color32(127,127,127,255);
 				
 			}
 			else{
 				
 				gcGame.S_ItemAndShop.bcUse.enabled = true;
 				
-				gcGame.S_ItemAndShop.uisUse.color = (Color32)new Color32(255,255,255,255);
+				gcGame.S_ItemAndShop.uisUse.color = new Color32(255,255,255,255);
 				
 			}
 
@@ -60,7 +60,7 @@ public class ItemShop : MonoBehaviour{
 		else{
 			gcGame.S_ItemAndShop.bcUse.enabled = false;
 			
-			gcGame.S_ItemAndShop.uisUse.color = (Color32)new Color32(127,127,127,255);
+			gcGame.S_ItemAndShop.uisUse.color = new Color32(127,127,127,255);
 
 		}
 
