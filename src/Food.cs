@@ -226,18 +226,18 @@ public class Food : MonoBehaviour {
 		AudioManager.instance._SE_PlayVolume("food",AudioManager.instance.getSEVol(),false);
 		// The exit point has x of 600 or -600 by coin flip (the int Random.Range(1,3) gives 1 or
 		// 2) and y from -500 to 554. iTween calls desroySelf after moveTime (1 s).
-		float	iY = Random.Range(-500, 555);
-		float	iX;
+		float	fY = Random.Range(-500, 555);
+		float	fX;
 		if( Random.Range(1,3) == 1 ){
-			iX =  600f;
-			iTween.MoveTo(gameObject, iTween.Hash("x", 600, "y", iY, "easeType", "linear", "isLocal", true, "time", moveTime, "oncomplete", "desroySelf"));
+			fX =  600f;
+			iTween.MoveTo(gameObject, iTween.Hash("x", 600, "y", fY, "easeType", "linear", "isLocal", true, "time", moveTime, "oncomplete", "desroySelf"));
 		}
 		else{
-			iX =  -600f;
-			iTween.MoveTo(gameObject, iTween.Hash("x", -600, "y", iY, "easeType", "linear", "isLocal", true, "time", moveTime, "oncomplete", "desroySelf"));
+			fX =  -600f;
+			iTween.MoveTo(gameObject, iTween.Hash("x", -600, "y", fY, "easeType", "linear", "isLocal", true, "time", moveTime, "oncomplete", "desroySelf"));
 		}
 		
-		if( gameObject.transform.localPosition.x < iX ){
+		if( gameObject.transform.localPosition.x < fX ){
 			gameObject.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		}
 		else{

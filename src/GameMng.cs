@@ -275,7 +275,7 @@ public class GameMng : GamePropertyMng
 		private void	Update()
 		{
 				// The item timer does not run during talk scenes, so story time never consumes
-				// boost time. The remaining time is saved every frame and restored by
+				// boost time. The elapsed boost time is saved every frame and restored by
 				// setItemUseOnMidway.
 				if ( bItemUseFlg && ! gcPP.getIsTalking () ) {
 						fItemUseTimer += Time.deltaTime;
@@ -1052,8 +1052,8 @@ public	void	nextScene()
 }
 
 		/// <summary>
-		/// Resumes a boost interrupted by leaving the app. The "0" argument tells setItemUse not to
-		/// charge again and not to close the shop popup.
+		/// Resumes a boost interrupted by leaving the app. bItemUseFlg is set first so setItemUse
+		/// does not charge again, and the "0" argument keeps it from closing the shop popup.
 		/// </summary>
 		public	void	setItemUseOnMidway()
 		{
@@ -3487,7 +3487,7 @@ bEDinGallery = true;
 		}
 
 		/// <summary>
-		/// Ends the boost and clears the saved remaining time. Footer buttons are re-enabled only
+		/// Ends the boost and clears the saved boost time. Footer buttons are re-enabled only
 		/// in the character room and never during an ending.
 		/// </summary>
 		public	void	setItemUseEnd()
@@ -3979,7 +3979,7 @@ public	void	resetWindowScreen()
 	}
 
 	/// <summary>
-	/// The talk flag set during gallery playback is cleared when the manager goes away.
+	/// When the manager goes away during gallery playback, the talk flag is cleared.
 	/// </summary>
 	void	OnDestroy()	{
 		if( bGalleryOn ) PlayerPrefs.SetInt ("isTalking",0);

@@ -81,12 +81,11 @@ public class ItemShop : MonoBehaviour{
 			(int.Parse(gcGame.S_ItemAndShop.uilBuyNumTxt.text) + gcPP.iHaveItem <= gcGame.iHaveMaxItem) &&
 			(int.Parse(gcGame.S_ItemAndShop.uilBuyNumTxt.text) * gcGame.iItemPrice <= gcPP.iHaveMoney)
 		){
-			int		iAddMoney = gcPP.iHaveMoney -  int.Parse(gcGame.S_ItemAndShop.uilBuyNumTxt.text) * gcGame.iItemPrice;
-			int		iAddItem = gcPP.iHaveItem + int.Parse(gcGame.S_ItemAndShop.uilBuyNumTxt.text);
-			// Both calls get the new totals, not the amounts added. Buying 3 at price 50 with 200
-			// coins passes 50.
-			gcGame.updateHaveMoney(iAddMoney);
-			gcPP.setPPHaveItem(iAddItem);
+			int		iNewHaveMoney = gcPP.iHaveMoney -  int.Parse(gcGame.S_ItemAndShop.uilBuyNumTxt.text) * gcGame.iItemPrice;
+			int		iNewHaveItem = gcPP.iHaveItem + int.Parse(gcGame.S_ItemAndShop.uilBuyNumTxt.text);
+			// Buying 3 at price 50 with 200 coins leaves 50.
+			gcGame.updateHaveMoney(iNewHaveMoney);
+			gcPP.setPPHaveItem(iNewHaveItem);
 		}
 	}
 

@@ -17,8 +17,8 @@ public class SocialMng : MonoBehaviour
 		//フーバー/ボーナスカウント
 		float fBonusStartTime;
 		float fBonusInitTime = 17;
-		int iBonusRemainSeconds;
 		int iBonusRemainMinutes;
+		int iBonusRemainSeconds;
 		
 		//ソーシャルボーナスボタン
 		GameObject goSocialBtn;
@@ -40,10 +40,10 @@ public class SocialMng : MonoBehaviour
 		void nextBonusTimeSet() {
 				
 				long lngNow = DateTime.Now.Ticks;
-				long lngRemain = lngNow / TimeSpan.TicksPerSecond;
+				long lngNowSeconds = lngNow / TimeSpan.TicksPerSecond;
 				// Stored as whole seconds counted from DateTime ticks, plus lBonusTimeInterval
 				// hours. With 3, the next share opens 10800 s later.
-				long lngNext = +lngRemain + 3600 * lBonusTimeInterval;
+				long lngNext = lngNowSeconds + 3600 * lBonusTimeInterval;
 				PlayerPrefs.SetString ("BonusEndTime" ,""+lngNext);
 			
 		}
@@ -114,10 +114,9 @@ public class SocialMng : MonoBehaviour
 			if(gcGm.bFoodFeaverFlg)
 			{
 					fBonusStartTime -= Time.deltaTime;
-					// iBonusRemainSeconds holds whole minutes and iBonusRemainMinutes holds the
-					// leftover seconds. For 125.4 they are 2 and 5.
-					iBonusRemainSeconds = (int)(fBonusStartTime / 60);
-					iBonusRemainMinutes = (int)fBonusStartTime - (iBonusRemainSeconds*60) ;
+					// Whole minutes and the leftover seconds. For 125.4 they are 2 and 5.
+					iBonusRemainMinutes = (int)(fBonusStartTime / 60);
+					iBonusRemainSeconds = (int)fBonusStartTime - (iBonusRemainMinutes*60) ;
 
 			}
 		}
@@ -272,10 +271,10 @@ public class SocialMng : MonoBehaviour
 		
 		void displayBonusTime()
 		{
-			if(iBonusRemainSeconds > 0)
-				uilNextTimeLabel.text = "残り" + iBonusRemainSeconds + "分" + iBonusRemainMinutes + "秒";
+			if(iBonusRemainMinutes > 0)
+				uilNextTimeLabel.text = "残り" + iBonusRemainMinutes + "分" + iBonusRemainSeconds + "秒";
 			else
-				uilNextTimeLabel.text = "残り" + iBonusRemainMinutes + "秒";
+				uilNextTimeLabel.text = "残り" + iBonusRemainSeconds + "秒";
 		}
 		
 		

@@ -898,9 +898,9 @@ public class TextChange : MonoBehaviour
 			changeName();
 		}
 
-		// On a background change, the characters are updated 0.1 seconds later, after the new
-		// background object has been created by changeBg. On the first line (isFirst), everything
-		// is applied at once.
+		// A new background (column 4, not "99") is made by changeBg and the characters follow 0.1
+		// seconds later. With "99", or on the first line (isFirst, where the background stays), the
+		// characters change at once.
 		if ((sLoadText[iTextIndex, 4] != string.Empty) && (!isFirst) && (sLoadText[iTextIndex, 4] != "99")) {
 			changeBg();
 			Invoke("mainCharaChange", 0.1f);
